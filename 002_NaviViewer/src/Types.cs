@@ -1,0 +1,111 @@
+using System;
+
+namespace NaviViewer {
+
+    #region [Structure] GSA 定義
+    /// <summary>
+    /// The four GSA variants share the same fields; only this one also carries Count.
+    /// </summary>
+    public struct GNGSAData
+    {
+        public char Mode;
+        public byte mFixMode;
+        public int[] SatsInSolution;
+        public double PDOP;
+        public double HDOP;
+        public double VDOP;
+        public int[] Count;
+    }
+
+    public struct GAGSAData
+    {
+        public char Mode;
+        public byte mFixMode;
+        public int[] SatsInSolution;
+        public double PDOP;
+        public double HDOP;
+        public double VDOP;
+    }
+
+    public struct GBGSAData
+    {
+        public char Mode;
+        public byte mFixMode;
+        public int[] SatsInSolution;
+        public double PDOP;
+        public double HDOP;
+        public double VDOP;
+    }
+
+    public struct GLGSAData
+    {
+        public char Mode;
+        public byte mFixMode;
+        public int[] SatsInSolution;
+        public double PDOP;
+        public double HDOP;
+        public double VDOP;
+    }
+    #endregion
+
+    #region [Enumulation] Logging Message Type
+    public enum LogMsgType
+    {
+        Incoming,
+        Outgoing,
+        Normal,
+        Warning,
+        Error
+    }
+    #endregion
+
+    #region [Enumulation] NMEA State
+    /// <summary>
+    /// Parser states run in declared order and end with two checksum states, one per checksum
+    /// character.
+    /// </summary>
+    public enum NMEAState
+    {
+        NP_STATE_SOM,
+        NP_STATE_CMD,
+        NP_STATE_DATA,
+        NP_STATE_CHECKSUM_1,
+        NP_STATE_CHECKSUM_2
+    };
+    #endregion
+
+    #region [Enumulation] GPS Quality Indicator
+    /// <summary>
+    /// Values 0–3 follow the NMEA fix quality numbers, so a parsed field can be cast directly. A
+    /// higher number casts to an unnamed value.
+    /// </summary>
+    public enum GPSQuality : uint
+    {
+        FixNotAvailable = 0,
+        GPS_SPSMode = 1,
+        Differential_GPS_SPSMode_FixValid = 2,
+        GPS_PPSMode_FixValid = 3
+    };
+    #endregion
+
+    #region [Enumulation] Data Display Mode
+    public enum DataMode
+    {
+        Text,
+        Hex
+    };
+    #endregion
+
+    #region [Enumulation] Cardinal Directions
+    /// <summary>
+    /// The explicit values 0–3 fix each direction's stored number.
+    /// </summary>
+    public enum Cardinal : uint
+    {
+        North = 0,
+        South = 1,
+        East = 2,
+        West = 3
+    };
+    #endregion
+}
