@@ -2,6 +2,15 @@ using System.Collections.Generic;
 
 namespace NaviViewer
 {
+    //GPS卫星数据结构
+    public class Satellite {
+        public int Id;
+        public int Elevation;
+        public int Azimuth;
+        public int SignalQuality;
+        public int PRN;
+        public bool Used;
+    }
 
     public class Satellites : Dictionary<int, Satellite> {
         // Dictionary<key, value> where 'key' = sat.Id

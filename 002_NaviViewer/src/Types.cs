@@ -46,6 +46,148 @@ namespace NaviViewer {
         public double HDOP;
         public double VDOP;
     }
+
+    public struct GPGSAData
+    {
+        public char Mode;
+        public byte mFixMode;
+        public int[] SatsInSolution;
+        public double PDOP;
+        public double HDOP;
+        public double VDOP;
+    }
+    #endregion
+
+    #region [Structure] GGA 定義
+    public struct GPGGAData
+    {
+        public int Hour;
+        public int Minute;
+        public int Second;
+        public double Latitude;
+        public Cardinal LatitudeHemisphere;
+        public double Longitude;
+        public int GPSQuality;
+        public int NumberOfSatellitesInUse;
+        public double HDOP;
+        public double Altitude;
+    }
+
+    public struct GNGGAData
+    {
+        public int Hour;
+        public int Minute;
+        public int Second;
+        public double Latitude;
+        public Cardinal LatitudeHemisphere;
+        public double Longitude;
+        public int GPSQuality;
+        public int NumberOfSatellitesInUse;
+        public double HDOP;
+        public double Altitude;
+    }
+
+    public struct GBGGAData
+    {
+        public int Hour;
+        public int Minute;
+        public int Second;
+        public double Latitude;
+        public Cardinal LatitudeHemisphere;
+        public double Longitude;
+        public int GPSQuality;
+        public int NumberOfSatellitesInUse;
+        public double HDOP;
+        public double Altitude;
+    }
+
+    public struct GLGGAData
+    {
+        public int Hour;
+        public int Minute;
+        public int Second;
+        public double Latitude;
+        public Cardinal LatitudeHemisphere;
+        public double Longitude;
+        public int GPSQuality;
+        public int NumberOfSatellitesInUse;
+        public double HDOP;
+        public double Altitude;
+    }
+    #endregion
+
+    #region [Structure] RMC, RMB, ZDA 定義
+    public struct GPRMCData
+    {
+        public int Hour;
+        public int Minute;
+        public int Second;
+        public char DataValid;
+        public double Latitude;
+        public Cardinal LatitudeHemisphere;
+        public double Longitude;
+        public double GroundSpeed;
+        public double Course;
+        public int Day;
+        public int Month;
+        public int Year;
+    }
+
+    public struct GNRMCData
+    {
+        public int Hour;
+        public int Minute;
+        public int Second;
+        public char DataValid;
+        public double Latitude;
+        public Cardinal LatitudeHemisphere;
+        public double Longitude;
+        public double GroundSpeed;
+        public double Course;
+        public int Day;
+        public int Month;
+        public int Year;
+    }
+
+    public struct GBRMCData
+    {
+        public int Hour;
+        public int Minute;
+        public int Second;
+        public char DataValid;
+        public double Latitude;
+        public Cardinal LatitudeHemisphere;
+        public double Longitude;
+        public double GroundSpeed;
+        public double Course;
+        public int Day;
+        public int Month;
+        public int Year;
+    }
+
+    public struct GLRMCData
+    {
+        public int Hour;
+        public int Minute;
+        public int Second;
+        public char DataValid;
+        public double Latitude;
+        public Cardinal LatitudeHemisphere;
+        public double Longitude;
+        public double GroundSpeed;
+        public double Course;
+        public int Day;
+        public int Month;
+        public int Year;
+    }
+
+    public struct GPRMBData
+    {
+    }
+
+    public struct GPZDAData
+    {
+    }
     #endregion
 
     #region [Enumulation] Logging Message Type

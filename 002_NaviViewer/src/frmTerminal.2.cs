@@ -70,10 +70,11 @@ namespace NaviViewer
                     myTextUI("GMT: " + string.Format("{0:hh:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
                     myTextUI("Course:" + GPRMC.Course.ToString("F1") + "°", lblCourse);
                     myTextUI("Speed:" + GPRMC.GroundSpeed.ToString("F3") + " km/hr", lblSpeed);
-                    // The check is strictly greater, so a speed equal to the limit is not logged.
+                    // Lines are logged only while Detect has a file open (DetectFlag). The check
+                    // is strictly greater, so a speed equal to the limit is not logged.
                     // Every RMC source that is valid and over the limit writes the same curnmea,
                     // so one call can log the line more than once.
-                    if (GPRMC.GroundSpeed > setwarnspeed)
+                    if (DetectFlag && GPRMC.GroundSpeed > setwarnspeed)
                     {
                         WriteFile2.WriteLine(curnmea);
                     }
@@ -88,7 +89,7 @@ namespace NaviViewer
                     myTextUI("GMT: " + string.Format("{0:hh:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
                     myTextUI("Course:" + GNRMC.Course.ToString("F1") + "°", lblCourse);
                     myTextUI("Speed:" + GNRMC.GroundSpeed.ToString("F3") + " km/hr", lblSpeed);
-                if (GNRMC.GroundSpeed > setwarnspeed)
+                if (DetectFlag && GNRMC.GroundSpeed > setwarnspeed)
                     {
                         WriteFile2.WriteLine(curnmea);
                     }
@@ -103,7 +104,7 @@ namespace NaviViewer
                     myTextUI("GMT: " + string.Format("{0:hh:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
                     myTextUI("Course:" + GBRMC.Course.ToString("F1") + "°", lblCourse);
                     myTextUI("Speed:" + GBRMC.GroundSpeed.ToString("F3") + " km/hr", lblSpeed);
-                    if (GBRMC.GroundSpeed > setwarnspeed)
+                    if (DetectFlag && GBRMC.GroundSpeed > setwarnspeed)
                     {
                         WriteFile2.WriteLine(curnmea);
                     }
@@ -118,7 +119,7 @@ namespace NaviViewer
                     myTextUI("GMT: " + string.Format("{0:hh:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
                     myTextUI("Course:" + GLRMC.Course.ToString("F1") + "°", lblCourse);
                     myTextUI("Speed:" + GLRMC.GroundSpeed.ToString("F3") + " km/hr", lblSpeed);
-                    if (GLRMC.GroundSpeed > setwarnspeed)
+                    if (DetectFlag && GLRMC.GroundSpeed > setwarnspeed)
                     {
                         WriteFile2.WriteLine(curnmea);
                     }

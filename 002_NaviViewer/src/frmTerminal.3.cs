@@ -6,17 +6,6 @@ namespace NaviViewer
 {
     public partial class frmTerminal : Form
     {
-        private bool    ToDisplySNR ;
-        private PictureBox picSNR;
-        public GNGSAData   GNGSA;
-        public GBGSAData   GBGSA;
-        public GAGSAData   GAGSA;
-        public GLGSAData   GLGSA;
-        public GPGSVData   GPGSV;
-        public GLGSVData   GLGSV;
-        public GBGSVData   GBGSV;
-        public GAGSVData   GAGSV;
-
         /// <summary>
         /// Renders one frame of the signal-strength chart into picSNR, then empties the four
         /// satellite lists so the next frame starts from fresh sentences. It does nothing unless

@@ -461,6 +461,12 @@ namespace NaviViewer
             obj6.ShowDialog();
         }
 
+        private void timeGridToolStripMenuItem_Click(object sender, EventArgs e) {
+            obj7 = new Form7(this);
+            obj7.StartPosition = FormStartPosition.CenterParent;
+            obj7.ShowDialog();
+        }
+
         private void toolStripMenuItem3_Click(object sender, EventArgs e) {
         }
 

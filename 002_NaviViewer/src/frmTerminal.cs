@@ -196,6 +196,10 @@ using System.Linq;
 
         public static StreamWriter DebugFile;
 
+        public static Dictionary<string, string> PortInfo = new Dictionary<string, string>();
+
+        private static readonly object lockMe = new object();
+
         private static Func<string, string> o; 
 
         private Color[] LogMsgTypeColor = new Color[5] { Color .Blue , Color.Cyan, Color .Black,Color .Orange, Color .Red};
