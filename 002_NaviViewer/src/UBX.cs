@@ -136,10 +136,10 @@ namespace NaviViewer
             try
             {
                 bool result = true;
-                // Returns true only when data0 is strictly longer than data1 and starts with it.
-                // Equal lengths give false, and any exception, such as a null argument, also gives
-                // false.
-                if (data0.Length > data1.Length)
+                // Returns true when data0 is at least as long as data1 and starts with it, so a
+                // whole reply frame matches its pattern too. Any exception, such as a null
+                // argument, gives false.
+                if (data0.Length >= data1.Length)
                 {
                     for (int i = 0; i < data1.Length; i++)
                     {

@@ -1,0 +1,121 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace NaviViewer.Tests
+{
+    /// <summary>
+    /// One real main window for the whole run, created and pumped on its own STA thread; the
+    /// tests reach it through Invoke. It is never closed, because its FormClosed kills the process.
+    /// </summary>
+    public static class App
+    {
+        static frmTerminal form;
+
+        public static frmTerminal Form
+        {
+            get
+            {
+                if (form == null)
+                {
+                    var ready = new ManualResetEvent(false);
+                    var ui = new Thread(() =>
+                    {
+                        form = new frmTerminal();
+                        form.Show();
+                        ready.Set();
+                        Application.Run(form);
+                    });
+                    ui.SetApartmentState(ApartmentState.STA);
+                    ui.IsBackground = true;
+                    ui.Start();
+                    ready.WaitOne();
+                }
+                return form;
+            }
+        }
+
+        public static void Ui(Action action) { Form.Invoke(action); }
+
+        public static T Ui<T>(Func<T> func) { return (T)Form.Invoke(func); }
+
+        public static T Find<T>(string name) where T : Control
+        {
+            return Ui(() => (T)Form.Controls.Find(name, true).First());
+        }
+
+        public static ToolStripMenuItem Menu(string name)
+        {
+            return Ui(() => Form.Controls.OfType<MenuStrip>().First().Items.Find(name, true).OfType<ToolStripMenuItem>().First());
+        }
+
+        public static string Text(string name) { return Ui(() => Form.Controls.Find(name, true).First().Text); }
+
+        public static void Click(string name) { var b = Find<Button>(name); Ui(() => b.PerformClick()); }
+
+        /// <summary>Polls the condition on the form's thread until it holds or the time runs out.</summary>
+        public static bool WaitFor(Func<bool> condition, int milliseconds = 15000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                if (Ui(condition)) return true;
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+
+        /// <summary>A form opened by the code under test, on any thread, found by its type or caption.</summary>
+        public static Form OpenForm(Func<Form, bool> match, int milliseconds = 15000)
+        {
+            Form found = null;
+            WaitFor(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(match)) != null, milliseconds);
+            return found;
+        }
+
+        /// <summary>Closes a form on its own thread (a message box shown by the receive thread has its own loop).</summary>
+        public static void CloseForm(Form f) { f.Invoke(new Action(f.Close)); }
+
+        /// <summary>The stand-in's link; tests/run starts one there (model 8).</summary>
+        public static readonly string Port = Environment.GetEnvironmentVariable("NAVI_PORT") ?? "/dev/ttyUSB0";
+
+        /// <summary>Opens a port through btnOpenPort in General mode, closing the one open first.</summary>
+        public static void OpenPort(string port = null)
+        {
+            if (Ui(() => Form.comport.IsOpen)) Click("btnOpenPort");
+            Ui(() =>
+            {
+                Form.Controls.Find("cmbDetect", true)[0].Text = "General";
+                Form.Controls.Find("cmbPortName", true)[0].Text = port ?? Port;
+                Form.Controls.Find("cmbBaudRate", true)[0].Text = "9600";
+            });
+            Click("btnOpenPort");
+            Assert.True(Ui(() => Form.comport.IsOpen));
+        }
+
+        /// <summary>Starts a stand-in of another model on a link of its own; dispose stops it.</summary>
+        public static Process StartReceiver(string link, params string[] options)
+        {
+            var p = Process.Start(new ProcessStartInfo("python3", Path.Combine(Root, "stubs", "gps_receiver.py") + " --link " + link + " " + string.Join(" ", options)) { UseShellExecute = false });
+            var watch = Stopwatch.StartNew();
+            while (!File.Exists(link) && watch.ElapsedMilliseconds < 10000) Thread.Sleep(100);
+            return p;
+        }
+
+        public static string Root
+        {
+            get
+            {
+                var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (!Directory.Exists(Path.Combine(dir.FullName, "stubs"))) dir = dir.Parent;
+                return dir.FullName;
+            }
+        }
+    }
+}
