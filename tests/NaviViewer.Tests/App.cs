@@ -50,9 +50,17 @@ namespace NaviViewer.Tests
             return Ui(() => (T)Form.Controls.Find(name, true).First());
         }
 
+        /// <summary>A menu item by Name, at any depth (Mono's Items.Find does not look into drop-downs).</summary>
         public static ToolStripMenuItem Menu(string name)
         {
-            return Ui(() => Form.Controls.OfType<MenuStrip>().First().Items.Find(name, true).OfType<ToolStripMenuItem>().First());
+            return Ui(() => MenuItems(Form.Controls.OfType<MenuStrip>().First().Items).First(i => i.Name == name));
+        }
+
+        static System.Collections.Generic.IEnumerable<ToolStripMenuItem> MenuItems(ToolStripItemCollection items)
+        {
+            foreach (var item in items.OfType<ToolStripMenuItem>())
+                foreach (var i in new[] { item }.Concat(MenuItems(item.DropDownItems)))
+                    yield return i;
         }
 
         public static string Text(string name) { return Ui(() => Form.Controls.Find(name, true).First().Text); }
