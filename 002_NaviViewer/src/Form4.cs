@@ -337,9 +337,6 @@ namespace NaviViewer
             frm.ShowDialog();
         }
 
-        /// <summary>
-        /// frmTerminal opens the window only while opened is false, so closing resets it and obj.
-        /// </summary>
         private void picDeviation_Resize(object sender, EventArgs e)
         {
             // The picture grows when the form is scaled to the system font, so the plot is drawn
@@ -347,6 +344,9 @@ namespace NaviViewer
             UpdateImage();
         }
 
+        /// <summary>
+        /// frmTerminal opens the window only while opened is false, so closing resets it and obj.
+        /// </summary>
         private void Form4_FormClosed(object sender, FormClosedEventArgs e)
         {
             if (form1 != null)

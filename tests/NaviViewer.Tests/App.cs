@@ -110,6 +110,7 @@ namespace NaviViewer.Tests
         /// <summary>Starts a stand-in of another model on a link of its own; dispose stops it.</summary>
         public static Process StartReceiver(string link, params string[] options)
         {
+            File.Delete(link); // a link left by a stand-in that was killed
             var p = Process.Start(new ProcessStartInfo("python3", Path.Combine(Root, "stubs", "gps_receiver.py") + " --link " + link + " " + string.Join(" ", options)) { UseShellExecute = false });
             var watch = Stopwatch.StartNew();
             while (!File.Exists(link) && watch.ElapsedMilliseconds < 10000) Thread.Sleep(100);
