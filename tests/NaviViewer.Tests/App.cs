@@ -97,6 +97,9 @@ namespace NaviViewer.Tests
         public static void OpenPort(string port = null)
         {
             if (Ui(() => Form.comport.IsOpen)) Click("btnOpenPort");
+            // DoReceive looks at receiving every 16 ms; opening again before the old thread has
+            // seen it stopped would leave it reading next to the new one.
+            Thread.Sleep(200);
             Ui(() =>
             {
                 Form.Controls.Find("cmbDetect", true)[0].Text = "General";
