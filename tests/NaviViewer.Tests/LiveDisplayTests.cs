@@ -86,6 +86,32 @@ namespace NaviViewer.Tests
         }
 
         [Fact]
+        public void AfterAResetTheFirstFixModeAndSatelliteCountAreDiscarded()
+        {
+            ClosePort();
+            var epoch = Sentence(GGA) + Sentence(GSA) + Sentence(GSV) + Sentence(RMC);
+            int rate = App.Form.playrate;
+            bool play = App.Form.playStatus;
+            try
+            {
+                App.Form.playrate = 1;
+                App.Form.Replaybuffer = Encoding.ASCII.GetBytes(epoch);
+                App.Click("button2");
+                Assert.Equal("Fixed", App.Text("lblFixed"));
+                Assert.Equal("0", App.Text("labelSatellitesInView"));
+                Feed(epoch);
+                Assert.Equal("3D", App.Text("lblFixed"));
+                Assert.Equal("4", App.Text("labelSatellitesInView"));
+            }
+            finally
+            {
+                App.Form.playrate = rate;
+                App.Form.playStatus = play;
+                App.Form.Replaybuffer = null;
+            }
+        }
+
+        [Fact]
         public void FastMovementWithoutDetectStillUpdatesTheDop()
         {
             ClosePort();

@@ -128,9 +128,10 @@ namespace NaviViewer.Tests
             Thread.Sleep(2500);             // the count goes on one more tick, then stops
             int t2 = int.Parse(Regex.Match(App.Text("lbl2D"), @"^2D:(\d+) sec$").Groups[1].Value);
             int t3 = int.Parse(Regex.Match(App.Text("lbl3D"), @"^3D:(\d+) sec$").Groups[1].Value);
-            // The stand-in's hot start reaches 2D after 1 s and 3D after 2 s (warm: 3 and 5 s).
+            // The stand-in's hot start reaches 2D after 1 s and 3D after 2 s (warm: 3 and 5 s);
+            // epochs and timer ticks both come once a second, so the two may share a tick.
             Assert.InRange(t2, 1, 2);
-            Assert.InRange(t3, t2 + 1, 4);
+            Assert.InRange(t3, t2, 4);
         }
 
         [Fact]
