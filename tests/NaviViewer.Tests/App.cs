@@ -90,6 +90,20 @@ namespace NaviViewer.Tests
         /// <summary>Closes a form on its own thread (a message box shown by the receive thread has its own loop).</summary>
         public static void CloseForm(Form f) { f.Invoke(new Action(f.Close)); }
 
+        /// <summary>
+        /// The text of a message box the code under test shows (Mono's MessageBoxForm keeps it in
+        /// msgbox_text), after closing the box; null when none shows, or none with that caption.
+        /// </summary>
+        public static string TakeMessage(string caption = null, int milliseconds = 5000)
+        {
+            var box = OpenForm(f => f.GetType().Name == "MessageBoxForm" && (caption == null || f.Text == caption), milliseconds);
+            if (box == null) return null;
+            var text = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(box);
+            CloseForm(box);
+            WaitFor(() => !Application.OpenForms.Cast<Form>().Contains(box), 5000);
+            return text;
+        }
+
         /// <summary>The stand-in's link; tests/run starts one there (model 8).</summary>
         public static readonly string Port = Environment.GetEnvironmentVariable("NAVI_PORT") ?? "/dev/ttyUSB0";
 

@@ -52,12 +52,6 @@ namespace NaviViewer.Tests
             Assert.True(App.WaitFor(() => !Application.OpenForms.Cast<Form>().Contains(f), 5000));
         }
 
-        static string MessageText(Form f)
-        {
-            var field = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-            return field != null ? (string)field.GetValue(f) : f.Controls.OfType<Label>().Select(l => l.Text).FirstOrDefault();
-        }
-
         /// <summary>Closes what a failed test may have left open and the port, as the run started.</summary>
         static void CleanUp(Process rx, string link = null)
         {
@@ -119,10 +113,7 @@ namespace NaviViewer.Tests
                 ExpectBoxes(f, "GPS SBAS QZSS GLONASS");
                 SetAndOk(f, "+Galileo", "+BeiDou");                   // GPS, Galileo, BeiDou, GLONASS
 
-                var box = App.OpenForm(x => x.GetType().Name == "MessageBoxForm", 5000);
-                Assert.NotNull(box);
-                Assert.Equal("GSNN Setting Failed !", App.Ui(() => MessageText(box)));
-                App.CloseForm(box);
+                Assert.Equal("GSNN Setting Failed !", App.TakeMessage());
             }
             finally { CleanUp(rx, link); }
         }

@@ -43,20 +43,6 @@ namespace NaviViewer.Tests
             Thread.Sleep(200);
         }
 
-        /// <summary>
-        /// The "Message" box ProcessNMEA shows on the receive thread for a "$OK"/"$ERROR" line:
-        /// its text (Mono's MessageBoxForm keeps it in msgbox_text), after closing it.
-        /// </summary>
-        static string TakeMessage(int milliseconds = 5000)
-        {
-            var box = App.OpenForm(f => f.Text == "Message" && f.GetType().Name == "MessageBoxForm", milliseconds);
-            if (box == null) return null;
-            var text = Field<string>(box, "msgbox_text");
-            App.CloseForm(box);
-            App.WaitFor(() => !Application.OpenForms.Cast<Form>().Contains(box), 5000);
-            return text;
-        }
-
         [DllImport("libc", SetLastError = true)]
         static extern int kill(int pid, int signal);
 
@@ -213,7 +199,7 @@ namespace NaviViewer.Tests
                 ClearConsole();
                 SetText("cmbLogPortBaudRate", c.Item2);
                 App.Click(c.Item1);
-                var message = TakeMessage();
+                var message = App.TakeMessage("Message");
                 Assert.True(message != null && message.StartsWith(c.Item3), c.Item1 + " " + c.Item2 + ": " + message);
                 Assert.True(App.WaitFor(() => Console().Any(s => s.StartsWith(c.Item3)), 5000));
             }
@@ -258,7 +244,7 @@ namespace NaviViewer.Tests
             Raise(box, "OnKeyPress", new KeyPressEventArgs('\r'));
 
             Assert.False(App.Ui(() => box.Visible));
-            var message = TakeMessage();
+            var message = App.TakeMessage("Message");
             Assert.True(message != null && message.StartsWith("$OK,PUBX*"), message);
         }
     }
