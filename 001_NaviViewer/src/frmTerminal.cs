@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using System.Net.Sockets;
@@ -30,9 +31,12 @@ namespace NaviViewer
             else
             {
                 // Closing the writer flushes and releases the file. A new file can only be chosen
-                // after this.
-                WriteFile.Close();
-                writelog = false;
+                // after this. lockMe waits for a line the receive thread is writing.
+                lock (lockMe)
+                {
+                    WriteFile.Close();
+                    writelog = false;
+                }
                 btnLog.Text = "Log";
             }
         }
@@ -590,10 +594,11 @@ namespace NaviViewer
                                 // binary mode.
                                 gnssackflag = true;
                             }
-                            // Messages longer than 106 bytes carry six per-channel enable bytes,
+                            // A matched acknowledgement has left queryData null. Messages longer
+                            // than 106 bytes carry six per-channel enable bytes,
                             // five bytes apart at offsets 74, 79, 84, 89, 94 and 99. Each byte
                             // becomes a checkbox state, and 1 means checked.
-                            if (queryData.Length > 106)
+                            if (queryData != null && queryData.Length > 106)
                             {
                                 // The long reply has arrived, so text framing on NP_MAX_CHAN is
                                 // allowed again.
@@ -746,11 +751,11 @@ namespace NaviViewer
                             myTextUI("3D:1 sec", lbl3D);
                         }
 
-                        // $OK and $ERROR replies pop up a message box. This blocks the thread
-                        // feeding bytes until it is closed.
+                        // $OK and $ERROR replies pop up a message box. It opens on the window's
+                        // thread, so the thread feeding bytes goes on while it is open.
                         if (dispStr.Contains("$OK") || dispStr.Contains("$ERROR"))
                         {
-                            MessageBox.Show(dispStr, "Message");
+                            BeginInvoke(new Action<string>(reply => MessageBox.Show(reply, "Message")), dispStr);
                         }
 
                         //UI显示接受数据+保存到log
@@ -758,6 +763,7 @@ namespace NaviViewer
                         // Command replies are shown in the list but kept out of the log file.
                         // Every other received line is logged, including lines that fail the
                         // checksum.
+                        lock (lockMe)
                         if (writelog && !(dispStr.Contains("$OK") || dispStr.Contains("$ERROR")))
                         {
                             WriteFile.Write(System.Text.Encoding.Default.GetString(testData, 0, tindex));
@@ -794,8 +800,8 @@ namespace NaviViewer
                                         // fraction .23456 times 100/60 is .390933, and the result
                                         // is 37.39093. The hemisphere letter is not applied, so
                                         // the value is never negative.
-                                        double lat = Double.Parse(pDataSplitStr[2])/100;
-                                        double lon = Double.Parse(pDataSplitStr[4])/100;
+                                        double lat = Double.Parse(pDataSplitStr[2], CultureInfo.InvariantCulture)/100;
+                                        double lon = Double.Parse(pDataSplitStr[4], CultureInfo.InvariantCulture)/100;
                                         double temp_lat = Math.Floor(lat);
                                         double float_lat = lat - temp_lat;
                                         // N5 formatting uses the current culture, so the group and
@@ -824,8 +830,8 @@ namespace NaviViewer
                                     {
                                         // RMC puts the status in field 2, so latitude is in field
                                         // 3 and longitude in field 5.
-                                        double lat = Double.Parse(pDataSplitStr[3])/100;
-                                        double lon = Double.Parse(pDataSplitStr[5])/100;
+                                        double lat = Double.Parse(pDataSplitStr[3], CultureInfo.InvariantCulture)/100;
+                                        double lon = Double.Parse(pDataSplitStr[5], CultureInfo.InvariantCulture)/100;
                                         double temp_lat = Math.Floor(lat);
                                         double float_lat = lat - temp_lat;
                                         lastLat = string.Format("{0:N5}", (temp_lat + float_lat / 60.0 * 100.0));
@@ -943,8 +949,8 @@ namespace NaviViewer
                                 // plotted.
                                 if (pDataSplitStr[2] != "" && pDataSplitStr[2] != "V" && pDataSplitStr[4] != "")
                                 {
-                                    double lat = Double.Parse(pDataSplitStr[3])/100;
-                                    double lon = Double.Parse(pDataSplitStr[5])/100;
+                                    double lat = Double.Parse(pDataSplitStr[3], CultureInfo.InvariantCulture)/100;
+                                    double lon = Double.Parse(pDataSplitStr[5], CultureInfo.InvariantCulture)/100;
                                     double temp_lat = Math.Floor(lat);
                                     double float_lat = lat - temp_lat;
                                     lat = double.Parse(string.Format("{0:N6}", (temp_lat + float_lat / 60.0 * 100.0)));
@@ -1033,7 +1039,7 @@ namespace NaviViewer
                     {
                         // Latitude is kept as ddmm.mmmm / 100. For example, 3723.4560 becomes
                         // 37.234560, which is still in degrees and minutes, not decimal degrees.
-                        GPRMC.Latitude = Convert.ToDouble(gprmc[2]) / 100;
+                        GPRMC.Latitude = Convert.ToDouble(gprmc[2], CultureInfo.InvariantCulture) / 100;
                         if (gprmc[3] == "S")
                         {
                             // Only "S" gives South. Any other or empty letter counts as North.
@@ -1053,14 +1059,14 @@ namespace NaviViewer
                     #region 经度  E（东经）或 W（西经）
                     if (gprmc[4] != "")
                     {
-                        GPRMC.Longitude = Convert.ToDouble(gprmc[4]) / 100;
+                        GPRMC.Longitude = Convert.ToDouble(gprmc[4], CultureInfo.InvariantCulture) / 100;
                         if (gprmc[5] == "E")
                         {
-                            GPRMC.LatitudeHemisphere = Cardinal.East;
+                            GPRMC.LongitudeHemisphere = Cardinal.East;
                         }
                         else
                         {
-                            GPRMC.LatitudeHemisphere = Cardinal.West;
+                            GPRMC.LongitudeHemisphere = Cardinal.West;
                         }
                     }
                     else
@@ -1074,7 +1080,7 @@ namespace NaviViewer
                     {
                         // Speed arrives in knots and is stored in km/h. For example, 10 knots *
                         // 1.852 = 18.52 km/h.
-                        GPRMC.GroundSpeed = Convert.ToDouble(gprmc[6]) * 1.852;
+                        GPRMC.GroundSpeed = Convert.ToDouble(gprmc[6], CultureInfo.InvariantCulture) * 1.852;
                     }
                     else
                     {
@@ -1087,7 +1093,7 @@ namespace NaviViewer
                     {
                         // The course is stored in degrees as received. An empty field is stored as
                         // 0.
-                        GPRMC.Course = Convert.ToDouble(gprmc[7]);
+                        GPRMC.Course = Convert.ToDouble(gprmc[7], CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -1153,7 +1159,7 @@ namespace NaviViewer
                     #region 纬度  N（北纬）或 S（南纬）
                     if (gnrmc[2] != "")
                     {
-                        GNRMC.Latitude = Convert.ToDouble(gnrmc[2]) / 100;
+                        GNRMC.Latitude = Convert.ToDouble(gnrmc[2], CultureInfo.InvariantCulture) / 100;
                         if (gnrmc[3] == "S")
                         {
                             GNRMC.LatitudeHemisphere = Cardinal.South;
@@ -1172,14 +1178,14 @@ namespace NaviViewer
                     #region 经度  E（东经）或 W（西经）
                     if (gnrmc[4] != "")
                     {
-                        GNRMC.Longitude = Convert.ToDouble(gnrmc[4]) / 100;
+                        GNRMC.Longitude = Convert.ToDouble(gnrmc[4], CultureInfo.InvariantCulture) / 100;
                         if (gnrmc[5] == "E")
                         {
-                            GNRMC.LatitudeHemisphere = Cardinal.East;
+                            GNRMC.LongitudeHemisphere = Cardinal.East;
                         }
                         else
                         {
-                            GNRMC.LatitudeHemisphere = Cardinal.West;
+                            GNRMC.LongitudeHemisphere = Cardinal.West;
                         }
                     }
                     else
@@ -1191,7 +1197,7 @@ namespace NaviViewer
                     #region 速度为km/h
                     if (gnrmc[6] != "")
                     {
-                        GNRMC.GroundSpeed = Convert.ToDouble(gnrmc[6]) * 1.852;
+                        GNRMC.GroundSpeed = Convert.ToDouble(gnrmc[6], CultureInfo.InvariantCulture) * 1.852;
                     }
                     else
                     {
@@ -1202,7 +1208,7 @@ namespace NaviViewer
                     #region 轨迹
                     if (gnrmc[7] != "")
                     {
-                        GNRMC.Course = Convert.ToDouble(gnrmc[7]);
+                        GNRMC.Course = Convert.ToDouble(gnrmc[7], CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -1263,7 +1269,7 @@ namespace NaviViewer
                     #region 纬度  N（北纬）或 S（南纬）
                     if (gbrmc[2] != "")
                     {
-                        GBRMC.Latitude = Convert.ToDouble(gbrmc[2]) / 100;
+                        GBRMC.Latitude = Convert.ToDouble(gbrmc[2], CultureInfo.InvariantCulture) / 100;
                         if (gbrmc[3] == "S")
                         {
                             GBRMC.LatitudeHemisphere = Cardinal.South;
@@ -1282,14 +1288,14 @@ namespace NaviViewer
                     #region 经度  E（东经）或 W（西经）
                     if (gbrmc[4] != "")
                     {
-                        GBRMC.Longitude = Convert.ToDouble(gbrmc[4]) / 100;
+                        GBRMC.Longitude = Convert.ToDouble(gbrmc[4], CultureInfo.InvariantCulture) / 100;
                         if (gbrmc[5] == "E")
                         {
-                            GBRMC.LatitudeHemisphere = Cardinal.East;
+                            GBRMC.LongitudeHemisphere = Cardinal.East;
                         }
                         else
                         {
-                            GBRMC.LatitudeHemisphere = Cardinal.West;
+                            GBRMC.LongitudeHemisphere = Cardinal.West;
                         }
                     }
                     else
@@ -1301,7 +1307,7 @@ namespace NaviViewer
                     #region 速度为km/h
                     if (gbrmc[6] != "")
                     {
-                        GBRMC.GroundSpeed = Convert.ToDouble(gbrmc[6]) * 1.852;
+                        GBRMC.GroundSpeed = Convert.ToDouble(gbrmc[6], CultureInfo.InvariantCulture) * 1.852;
                     }
                     else
                     {
@@ -1312,7 +1318,7 @@ namespace NaviViewer
                     #region 轨迹
                     if (gbrmc[7] != "")
                     {
-                        GBRMC.Course = Convert.ToDouble(gbrmc[7]);
+                        GBRMC.Course = Convert.ToDouble(gbrmc[7], CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -1373,7 +1379,7 @@ namespace NaviViewer
                     #region 纬度  N（北纬）或 S（南纬）
                     if (glrmc[2] != "")
                     {
-                        GLRMC.Latitude = Convert.ToDouble(glrmc[2]) / 100;
+                        GLRMC.Latitude = Convert.ToDouble(glrmc[2], CultureInfo.InvariantCulture) / 100;
                         if (glrmc[3] == "S")
                         {
                             GLRMC.LatitudeHemisphere = Cardinal.South;
@@ -1392,14 +1398,14 @@ namespace NaviViewer
                     #region 经度  E（东经）或 W（西经）
                     if (glrmc[4] != "")
                     {
-                        GLRMC.Longitude = Convert.ToDouble(glrmc[4]) / 100;
+                        GLRMC.Longitude = Convert.ToDouble(glrmc[4], CultureInfo.InvariantCulture) / 100;
                         if (glrmc[5] == "E")
                         {
-                            GLRMC.LatitudeHemisphere = Cardinal.East;
+                            GLRMC.LongitudeHemisphere = Cardinal.East;
                         }
                         else
                         {
-                            GLRMC.LatitudeHemisphere = Cardinal.West;
+                            GLRMC.LongitudeHemisphere = Cardinal.West;
                         }
                     }
                     else
@@ -1411,7 +1417,7 @@ namespace NaviViewer
                     #region 速度为km/h
                     if (glrmc[6] != "")
                     {
-                        GLRMC.GroundSpeed = Convert.ToDouble(glrmc[6]) * 1.852;
+                        GLRMC.GroundSpeed = Convert.ToDouble(glrmc[6], CultureInfo.InvariantCulture) * 1.852;
                     }
                     else
                     {
@@ -1422,7 +1428,7 @@ namespace NaviViewer
                     #region 轨迹
                     if (glrmc[7] != "")
                     {
-                        GLRMC.Course = Convert.ToDouble(glrmc[7]);
+                        GLRMC.Course = Convert.ToDouble(glrmc[7], CultureInfo.InvariantCulture);
                     }
                     else
                     {

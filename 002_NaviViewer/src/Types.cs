@@ -67,6 +67,7 @@ namespace NaviViewer {
         public double Latitude;
         public Cardinal LatitudeHemisphere;
         public double Longitude;
+        public Cardinal LongitudeHemisphere;
         public int GPSQuality;
         public int NumberOfSatellitesInUse;
         public double HDOP;
@@ -81,6 +82,7 @@ namespace NaviViewer {
         public double Latitude;
         public Cardinal LatitudeHemisphere;
         public double Longitude;
+        public Cardinal LongitudeHemisphere;
         public int GPSQuality;
         public int NumberOfSatellitesInUse;
         public double HDOP;
@@ -95,6 +97,7 @@ namespace NaviViewer {
         public double Latitude;
         public Cardinal LatitudeHemisphere;
         public double Longitude;
+        public Cardinal LongitudeHemisphere;
         public int GPSQuality;
         public int NumberOfSatellitesInUse;
         public double HDOP;
@@ -109,6 +112,7 @@ namespace NaviViewer {
         public double Latitude;
         public Cardinal LatitudeHemisphere;
         public double Longitude;
+        public Cardinal LongitudeHemisphere;
         public int GPSQuality;
         public int NumberOfSatellitesInUse;
         public double HDOP;
@@ -126,6 +130,7 @@ namespace NaviViewer {
         public double Latitude;
         public Cardinal LatitudeHemisphere;
         public double Longitude;
+        public Cardinal LongitudeHemisphere;
         public double GroundSpeed;
         public double Course;
         public int Day;
@@ -142,6 +147,7 @@ namespace NaviViewer {
         public double Latitude;
         public Cardinal LatitudeHemisphere;
         public double Longitude;
+        public Cardinal LongitudeHemisphere;
         public double GroundSpeed;
         public double Course;
         public int Day;
@@ -158,6 +164,7 @@ namespace NaviViewer {
         public double Latitude;
         public Cardinal LatitudeHemisphere;
         public double Longitude;
+        public Cardinal LongitudeHemisphere;
         public double GroundSpeed;
         public double Course;
         public int Day;
@@ -174,6 +181,7 @@ namespace NaviViewer {
         public double Latitude;
         public Cardinal LatitudeHemisphere;
         public double Longitude;
+        public Cardinal LongitudeHemisphere;
         public double GroundSpeed;
         public double Course;
         public int Day;

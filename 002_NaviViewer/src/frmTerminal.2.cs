@@ -22,29 +22,29 @@ namespace NaviViewer
                 // Otherwise the labels keep their earlier values.
                 if (GPGGA.Hour != 99 && GPGGA.Minute != 99 && GPGGA.Second != 99)
                 { // A field of 99 marks an invalid reading.
-                    myTextUI(dispLAT(GPGGA.Latitude), lblLatitude);
-                    myTextUI(dispLON(GPGGA.Longitude), lblLongitude);
+                    myTextUI(dispLAT(GPGGA.LatitudeHemisphere == Cardinal.South ? -GPGGA.Latitude : GPGGA.Latitude), lblLatitude);
+                    myTextUI(dispLON(GPGGA.LongitudeHemisphere == Cardinal.West ? -GPGGA.Longitude : GPGGA.Longitude), lblLongitude);
                     myTextUI("ALT:" + GPGGA.Altitude + "", lblAltitude);
                 }
 
                 if (GNGGA.Hour != 99 && GNGGA.Minute != 99 && GNGGA.Second != 99)
                 { // A field of 99 marks an invalid reading.
-                    myTextUI(dispLAT(GNGGA.Latitude), lblLatitude);
-                    myTextUI(dispLON(GNGGA.Longitude), lblLongitude);
+                    myTextUI(dispLAT(GNGGA.LatitudeHemisphere == Cardinal.South ? -GNGGA.Latitude : GNGGA.Latitude), lblLatitude);
+                    myTextUI(dispLON(GNGGA.LongitudeHemisphere == Cardinal.West ? -GNGGA.Longitude : GNGGA.Longitude), lblLongitude);
                     myTextUI("ALT:" + GNGGA.Altitude + "", lblAltitude);
                 }
 
                 if (GBGGA.Hour != 99 && GBGGA.Minute != 99 && GBGGA.Second != 99)
                 { // A field of 99 marks an invalid reading.
-                    myTextUI(dispLAT(GBGGA.Latitude), lblLatitude);
-                    myTextUI(dispLON(GBGGA.Longitude), lblLongitude);
+                    myTextUI(dispLAT(GBGGA.LatitudeHemisphere == Cardinal.South ? -GBGGA.Latitude : GBGGA.Latitude), lblLatitude);
+                    myTextUI(dispLON(GBGGA.LongitudeHemisphere == Cardinal.West ? -GBGGA.Longitude : GBGGA.Longitude), lblLongitude);
                     myTextUI("ALT:" + GBGGA.Altitude + "", lblAltitude);
                 }
 
                 if (GLGGA.Hour != 99 && GLGGA.Minute != 99 && GLGGA.Second != 99)
                 { // A field of 99 marks an invalid reading.
-                    myTextUI(dispLAT(GLGGA.Latitude), lblLatitude);
-                    myTextUI(dispLON(GLGGA.Longitude), lblLongitude);
+                    myTextUI(dispLAT(GLGGA.LatitudeHemisphere == Cardinal.South ? -GLGGA.Latitude : GLGGA.Latitude), lblLatitude);
+                    myTextUI(dispLON(GLGGA.LongitudeHemisphere == Cardinal.West ? -GLGGA.Longitude : GLGGA.Longitude), lblLongitude);
                     myTextUI("ALT:" + GLGGA.Altitude + "", lblAltitude);
                 }
 
@@ -67,7 +67,7 @@ namespace NaviViewer
                     // objTimeStamp is marked UTC, so ToUniversalTime leaves it unchanged.
                     // ToLocalTime above uses the machine's time zone, which can move the shown
                     // date across midnight.
-                    myTextUI("GMT: " + string.Format("{0:hh:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
+                    myTextUI("GMT: " + string.Format("{0:HH:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
                     myTextUI("Course:" + GPRMC.Course.ToString("F1") + "°", lblCourse);
                     myTextUI("Speed:" + GPRMC.GroundSpeed.ToString("F3") + " km/hr", lblSpeed);
                     // Lines are logged only while Detect has a file open (DetectFlag). The check
@@ -86,7 +86,7 @@ namespace NaviViewer
                     objTimeStamp = new DateTime(GNRMC.Year + 2000, GNRMC.Month, GNRMC.Day, GNRMC.Hour, GNRMC.Minute, GNRMC.Second, DateTimeKind.Utc);
                     myTextUI("DATE: " + string.Format("{0:yy/MM/dd}", objTimeStamp.ToLocalTime()), this.lblDate);
                     myTextUI(string.Format(CultureInfo.GetCultureInfo("en-GB"), "{0:[tt]:hh:mm:ss}", objTimeStamp.ToLocalTime()), this.lblTimeLocal);
-                    myTextUI("GMT: " + string.Format("{0:hh:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
+                    myTextUI("GMT: " + string.Format("{0:HH:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
                     myTextUI("Course:" + GNRMC.Course.ToString("F1") + "°", lblCourse);
                     myTextUI("Speed:" + GNRMC.GroundSpeed.ToString("F3") + " km/hr", lblSpeed);
                 if (DetectFlag && GNRMC.GroundSpeed > setwarnspeed)
@@ -101,7 +101,7 @@ namespace NaviViewer
                     objTimeStamp = new DateTime(GBRMC.Year + 2000, GBRMC.Month, GBRMC.Day, GBRMC.Hour, GBRMC.Minute, GBRMC.Second, DateTimeKind.Utc);
                     myTextUI("DATE: " + string.Format("{0:yy/MM/dd}", objTimeStamp.ToLocalTime()), this.lblDate);
                     myTextUI(string.Format(CultureInfo.GetCultureInfo("en-GB"), "{0:[tt]:hh:mm:ss}", objTimeStamp.ToLocalTime()), this.lblTimeLocal);
-                    myTextUI("GMT: " + string.Format("{0:hh:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
+                    myTextUI("GMT: " + string.Format("{0:HH:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
                     myTextUI("Course:" + GBRMC.Course.ToString("F1") + "°", lblCourse);
                     myTextUI("Speed:" + GBRMC.GroundSpeed.ToString("F3") + " km/hr", lblSpeed);
                     if (DetectFlag && GBRMC.GroundSpeed > setwarnspeed)
@@ -116,7 +116,7 @@ namespace NaviViewer
                     objTimeStamp = new DateTime(GLRMC.Year + 2000, GLRMC.Month, GLRMC.Day, GLRMC.Hour, GLRMC.Minute, GLRMC.Second, DateTimeKind.Utc);
                     myTextUI("DATE: " + string.Format("{0:yy/MM/dd}", objTimeStamp.ToLocalTime()), this.lblDate);
                     myTextUI(string.Format(CultureInfo.GetCultureInfo("en-GB"), "{0:[tt]:hh:mm:ss}", objTimeStamp.ToLocalTime()), this.lblTimeLocal);
-                    myTextUI("GMT: " + string.Format("{0:hh:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
+                    myTextUI("GMT: " + string.Format("{0:HH:mm:ss}", objTimeStamp.ToUniversalTime()), this.lblTime);
                     myTextUI("Course:" + GLRMC.Course.ToString("F1") + "°", lblCourse);
                     myTextUI("Speed:" + GLRMC.GroundSpeed.ToString("F3") + " km/hr", lblSpeed);
                     if (DetectFlag && GLRMC.GroundSpeed > setwarnspeed)

@@ -100,11 +100,15 @@ namespace NaviViewer
                         gra.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                         gra.Clear(System.Drawing.SystemColors.Control);
                         // This check runs after the bitmap is created. On this path nothing is
-                        // assigned to picSNR, so the previous image stays on screen.
+                        // assigned to picSNR, so the previous image stays on screen and the new
+                        // one is disposed.
                         if (GPGSV.Satellites.Values.Count == 0 && GLGSV.Satellites.Values.Count == 0 && GBGSV.Satellites.Values.Count == 0 && GAGSV.Satellites.Values.Count == 0)
                         {
+                            img.Dispose();
                             return;
                         }
+                        using (var font = new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular))
+                        using (var axisPen = new System.Drawing.Pen(System.Drawing.Color.Black, 2))
                         {
                             float x = 0;
                             float y = 0;
@@ -156,16 +160,15 @@ namespace NaviViewer
                                 x = 13;
                             }
                             // Only one shared width y is used for every non-GPS row. In combined
-                            // mode it follows the first system with more than 8 bars, GLONASS
-                            // before BeiDou before Galileo, so the other rows may get bars wider
-                            // than their own count would allow.
+                            // mode it follows the system with the most bars, GLONASS before
+                            // BeiDou before Galileo on a tie, so every row fits the canvas.
                             if (GNGSA.Mode == 'A' || GNGSA.Mode == 'M')
                             {
-                                if (g > 8)
+                                if (g > 8 && g >= c && g >= b)
                                 {
                                     y = 214 / (g * 2);
                                 }
-                                else if (c > 8)
+                                else if (c > 8 && c >= b)
                                 {
                                     y = 214 / (c * 2);
                                 }
@@ -255,24 +258,24 @@ namespace NaviViewer
                                                 startpoint.Y = 60 - h;
                                                 // The fill colour comes from GetChartItemColor,
                                                 // keyed on SignalQuality truncated to Int16.
-                                                gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + x, startpoint.Y, x, h);
+                                                using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + x, startpoint.Y, x, h);
                                                 // GPS satellites with IDs 193–202 get an 8 px purple
                                                 // strip at the foot of the bar. IDs 33–64 get a blue
                                                 // strip. Other IDs keep only the strength colour.
                                                 if (sat.Id >= 193 && sat.Id <= 202)
                                                 {
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Purple), startpoint.X + x, startpoint.Y + h - 8, x, 8);
+                                                    gra.FillRectangle(System.Drawing.Brushes.Purple, startpoint.X + x, startpoint.Y + h - 8, x, 8);
                                                 }
                                                 if (sat.Id >= 33 && sat.Id <= 64)
                                                 {
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Blue), startpoint.X + x, startpoint.Y + h - 8, x, 8);
+                                                    gra.FillRectangle(System.Drawing.Brushes.Blue, startpoint.X + x, startpoint.Y + h - 8, x, 8);
                                                 }
-                                                gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + x, startpoint.Y, x, h);
+                                                gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + x, startpoint.Y, x, h);
                                                 // The SNR label is centred 5 px above the bar top,
                                                 // and the ID label 7 px below the baseline. Both use
                                                 // sf, which centres text on both axes.
-                                                gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + x + x / 2, startpoint.Y - 5), sf);
-                                                gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + x + x / 2, startpoint.Y + h + 7), sf);
+                                                gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + x + x / 2, startpoint.Y - 5), sf);
+                                                gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + x + x / 2, startpoint.Y + h + 7), sf);
                                                 startpoint.X = startpoint.X + x * 2;
                                             }
                                         }
@@ -292,17 +295,17 @@ namespace NaviViewer
                                                     // BeiDou at 240. Bars of at most 40 px leave about
                                                     // 20 px in each band for the labels.
                                                     startpoint.Y = 120 - h;
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
+                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
                                                     // Only GLONASS IDs in 65–88 get the light-blue
                                                     // strip. Other IDs in this list show only the
                                                     // strength colour.
                                                     if (sat.Id >= 65 && sat.Id <= 88)
                                                     {
-                                                        gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.LightBlue), startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                        gra.FillRectangle(System.Drawing.Brushes.LightBlue, startpoint.X + y, startpoint.Y + h - 8, y, 8);
                                                     }
-                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -313,13 +316,13 @@ namespace NaviViewer
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 240 - h;
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
+                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
                                                     // BeiDou bars always get an orange strip and Galileo
                                                     // bars always get cyan, with no ID range check.
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Orange), startpoint.X + y, startpoint.Y + h - 8, y, 8);
-                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    gra.FillRectangle(System.Drawing.Brushes.Orange, startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -330,14 +333,15 @@ namespace NaviViewer
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 180 - h;
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Cyan), startpoint.X + y, startpoint.Y + h - 8, y, 8);
-                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.FillRectangle(System.Drawing.Brushes.Cyan, startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
+                                            startpoint.X = 2;
                                         }
                                         // In single-system mode the chosen system is drawn on the
                                         // 120 baseline, the same row GLONASS uses in combined
@@ -345,20 +349,19 @@ namespace NaviViewer
                                         // bars already drawn there.
                                         if (GBGSA.Mode == 'A' || GBGSA.Mode == 'M')
                                         {
-                                            // startpoint.X is not reset before this loop. It
-                                            // continues from wherever the last preceding non-GPS
-                                            // loop stopped, or from 2 if none ran.
+                                            // Each row above ends with startpoint.X back at 2, so
+                                            // this loop starts at the left axis.
                                             foreach (Satellite sat in GBGSV.Satellites.Values)
                                             {
                                                 if (sat.SignalQuality != 0)
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 120 - h;
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Orange), startpoint.X + y, startpoint.Y + h - 8, y, 8);
-                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.FillRectangle(System.Drawing.Brushes.Orange, startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -371,11 +374,11 @@ namespace NaviViewer
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 120 - h;
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Cyan), startpoint.X + y, startpoint.Y + h - 8, y, 8);
-                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.FillRectangle(System.Drawing.Brushes.Cyan, startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -388,14 +391,14 @@ namespace NaviViewer
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 120 - h;
-                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
+                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
                                                     if (sat.Id >= 65 && sat.Id <= 88)
                                                     {
-                                                        gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.LightBlue), startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                        gra.FillRectangle(System.Drawing.Brushes.LightBlue, startpoint.X + y, startpoint.Y + h - 8, y, 8);
                                                     }
-                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -408,17 +411,21 @@ namespace NaviViewer
                                     // Axes and band lines are drawn after the bars so they stay
                                     // visible on top. Horizontal lines at 60, 120, 180 and 240 are
                                     // the band baselines, and the left axis spans 0–240.
-                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 120));
-                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 60), new System.Drawing.Point(216, 60));
-                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 120), new System.Drawing.Point(216, 120));
-                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 180));
-                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 240));
-                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 180), new System.Drawing.Point(216, 180));
-                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 240), new System.Drawing.Point(216, 240));
-                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(215, 0), new System.Drawing.Point(215, 240));
+                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 120));
+                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 60), new System.Drawing.Point(216, 60));
+                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 120), new System.Drawing.Point(216, 120));
+                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 180));
+                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 240));
+                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 180), new System.Drawing.Point(216, 180));
+                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 240), new System.Drawing.Point(216, 240));
+                                    gra.DrawLine(axisPen, new System.Drawing.Point(215, 0), new System.Drawing.Point(215, 240));
                                     // The bitmap goes to the PictureBox without being disposed
-                                    // here, because the control keeps displaying it.
+                                    // here, because the control keeps displaying it. The one it
+                                    // replaces is disposed on the window's thread, after any
+                                    // paint that uses it.
+                                    System.Drawing.Image old = picSNR.Image;
                                     picSNR.Image = img;
+                                    if (old != null) BeginInvoke(new Action(old.Dispose));
                                     // Clearing the lists after drawing means each frame shows only
                                     // satellites reported since the last draw. This must stay
                                     // after the image is assigned, otherwise the counts above

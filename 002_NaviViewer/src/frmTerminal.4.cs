@@ -17,7 +17,10 @@ using System.Linq;
             StringFormat drawFormat = new StringFormat();
             drawFormat.Alignment = StringAlignment.Center;
             drawFormat.LineAlignment = StringAlignment.Center;
-            SolidBrush drawBrush = new SolidBrush(Color.White);
+            Brush drawBrush = Brushes.White;
+            // One font and pen a call, disposed at the end; the brushes are the shared system ones.
+            Font satFont = new Font("Verdana", 10, FontStyle.Regular), chipFont = new Font("Verdana", 8, FontStyle.Regular);
+            Pen chipPen = new Pen(Color.Black, 2);
 
             if (ToDisply)
             {
@@ -48,18 +51,18 @@ using System.Linq;
 
                         if (sat.Used)
                         {
-                            drawBrush = new SolidBrush(Color.White);
+                            drawBrush = Brushes.White;
                             gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                            gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Black), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                            gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                         }
                         else
                         {
-                            drawBrush = new SolidBrush(Color.Black);
+                            drawBrush = Brushes.Black;
                             gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                            gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Silver), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                            gr.DrawString(sat.Id.ToString(), satFont, Brushes.Silver, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                         }
 
-                        gr.DrawEllipse(DrawPen(sat.SignalQuality), x2 - 12, y2 - 12, 24, 24);
+                        using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
                     }
 
                     if (GNGSA.Mode == 'A' || GNGSA.Mode == 'M')
@@ -72,18 +75,18 @@ using System.Linq;
 
                             if (sat.Used)
                             {
-                                drawBrush = new SolidBrush(Color.White);
+                                drawBrush = Brushes.White;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Black), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
                             else
                             {
-                                drawBrush = new SolidBrush(Color.Black);
+                                drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Silver), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Silver, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
 
-                            gr.DrawEllipse(DrawPen(sat.SignalQuality), x2 - 12, y2 - 12, 24, 24);
+                            using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
                         }
 
                         foreach (Satellite sat in GBGSV.Satellites.Values)
@@ -94,18 +97,18 @@ using System.Linq;
 
                             if (sat.Used)
                             {
-                                drawBrush = new SolidBrush(Color.Orange);
+                                drawBrush = Brushes.Orange;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Black), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
                             else
                             {
-                                drawBrush = new SolidBrush(Color.Black);
+                                drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Orange), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Orange, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
 
-                            gr.DrawEllipse(DrawPen(sat.SignalQuality), x2 - 12, y2 - 12, 24, 24);
+                            using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
                         }
 
                         foreach (Satellite sat in GAGSV.Satellites.Values)
@@ -116,18 +119,18 @@ using System.Linq;
 
                             if (sat.Used)
                             {
-                                drawBrush = new SolidBrush(Color.Cyan);
+                                drawBrush = Brushes.Cyan;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Black), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
                             else
                             {
-                                drawBrush = new SolidBrush(Color.Black);
+                                drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Cyan), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Cyan, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
 
-                            gr.DrawEllipse(DrawPen(sat.SignalQuality), x2 - 12, y2 - 12, 24, 24);
+                            using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
                         }
                     }
 
@@ -142,19 +145,19 @@ using System.Linq;
 
                             if (sat.Used)
                             {
-                                drawBrush = new SolidBrush(Color.Orange);
+                                drawBrush = Brushes.Orange;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Black), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
                             else
                             {
-                                drawBrush = new SolidBrush(Color.Black);
+                                drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Orange), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Orange, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
 
 
-                            gr.DrawEllipse(DrawPen(sat.SignalQuality), x2 - 12, y2 - 12, 24, 24);
+                            using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
                         }
                     }
 
@@ -168,19 +171,19 @@ using System.Linq;
 
                             if (sat.Used)
                             {
-                                drawBrush = new SolidBrush(Color.Cyan);
+                                drawBrush = Brushes.Cyan;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Black), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
                             else
                             {
-                                drawBrush = new SolidBrush(Color.Black);
+                                drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Cyan), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Cyan, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
 
 
-                            gr.DrawEllipse(DrawPen(sat.SignalQuality), x2 - 12, y2 - 12, 24, 24);
+                            using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
                         }
                     }
 
@@ -194,23 +197,26 @@ using System.Linq;
 
                             if (sat.Used)
                             {
-                                drawBrush = new SolidBrush(Color.White);
+                                drawBrush = Brushes.White;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Black), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
                             else
                             {
-                                drawBrush = new SolidBrush(Color.Black);
+                                drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), new Font("Verdana", 10, FontStyle.Regular), new SolidBrush(Color.Silver), new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Silver, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
                             }
 
 
-                            gr.DrawEllipse(DrawPen(sat.SignalQuality), x2 - 12, y2 - 12, 24, 24);
+                            using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
                         }
                     }
 
+                    Image old = picSats.Image;
                     picSats.Image = bmSat;
+                    // The old bitmap is disposed on the window's thread, after any paint that uses it.
+                    if (old != null) BeginInvoke(new Action(old.Dispose));
 
                     ToDisply = false;
 
@@ -220,6 +226,8 @@ using System.Linq;
                 {
                     Debug("DisplaySatellites:" + ex.Message);
                 }
+                gr.Dispose();
+                p.Dispose();
             }
 
             Bitmap bmSatView = new Bitmap(240, 116);
@@ -252,7 +260,7 @@ using System.Linq;
                 myTextUI("0", labelSatellitesInView);
             }
 
-            drawBrush = new SolidBrush(Color.White);
+            drawBrush = Brushes.White;
 
             try
             {
@@ -266,9 +274,9 @@ using System.Linq;
                         {
                             if (GPGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + i * 14, y1 - 25, 20, 20);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 - 25, 20, 20);
                                 gr1.FillEllipse(drawBrush, 2 + i * 14, y1 - 25, 20, 20);
-                                gr1.DrawString(GPGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + i * 14 + 10, y1 + 10 - 25), drawFormat);
+                                gr1.DrawString(GPGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 - 25), drawFormat);
                             }
                         }
                     }
@@ -278,27 +286,27 @@ using System.Linq;
                         {
                             if (GPGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + i * 14, y1 - 25, 20, 20);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 - 25, 20, 20);
                                 gr1.FillEllipse(drawBrush, 2 + i * 14, y1 - 25, 20, 20);
-                                gr1.DrawString(GPGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + i * 14 + 10, y1 + 10 - 25), drawFormat);
+                                gr1.DrawString(GPGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 - 25), drawFormat);
                             }
                         }
                         if (GBGSA.SatsInSolution != null)
                         {
                             if (GBGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.FillEllipse(new SolidBrush(Color.Orange), 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.DrawString(GBGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 + 25, 20, 20);
+                                gr1.FillEllipse(Brushes.Orange, 2 + i * 14, y1 + 25, 20, 20);
+                                gr1.DrawString(GBGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 + 25), drawFormat);
                             }
                         }
                         if (GAGSA.SatsInSolution != null)
                         {
                             if (GAGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.FillEllipse(new SolidBrush(Color.Cyan), 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.DrawString(GAGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 + 0, 20, 20);
+                                gr1.FillEllipse(Brushes.Cyan, 2 + i * 14, y1 + 0, 20, 20);
+                                gr1.DrawString(GAGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
                             }
                         }
                     }
@@ -313,28 +321,28 @@ using System.Linq;
                             {
                                 if ((i > 11) && (i < 24))
                                 {
-                                    gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + (i - 12) * 14, y1 - 25, 20, 20);
-                                    gr1.FillEllipse(new SolidBrush(Color.LightBlue), 2 + (i - 12) * 14, y1 - 25, 20, 20);
-                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + (i - 12) * 14 + 10, y1 - 25 + 10), drawFormat);
+                                    gr1.DrawEllipse(chipPen, 2 + (i - 12) * 14, y1 - 25, 20, 20);
+                                    gr1.FillEllipse(Brushes.LightBlue, 2 + (i - 12) * 14, y1 - 25, 20, 20);
+                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + (i - 12) * 14 + 10, y1 - 25 + 10), drawFormat);
                                 }
                                 if ((i > 23) && (i < 36))
                                 {
-                                    gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + (i - 24) * 14, y1 + 25, 20, 20);
-                                    gr1.FillEllipse(new SolidBrush(Color.Orange), 2 + (i - 24) * 14, y1 + 25, 20, 20);
-                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + (i - 24) * 14 + 10, y1 + 10 + 25), drawFormat);
+                                    gr1.DrawEllipse(chipPen, 2 + (i - 24) * 14, y1 + 25, 20, 20);
+                                    gr1.FillEllipse(Brushes.Orange, 2 + (i - 24) * 14, y1 + 25, 20, 20);
+                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + (i - 24) * 14 + 10, y1 + 10 + 25), drawFormat);
                                 }
                                 if ((i > 35) && (i < 48))
                                 {
-                                    gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + (i - NP_MAX_CHAN) * 14, y1 + 0, 20, 20);
-                                    gr1.FillEllipse(new SolidBrush(Color.Cyan), 2 + (i - NP_MAX_CHAN) * 14, y1 + 0, 20, 20);
-                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + (i - NP_MAX_CHAN) * 14 + 10, y1 + 10 + 0), drawFormat);
+                                    gr1.DrawEllipse(chipPen, 2 + (i - NP_MAX_CHAN) * 14, y1 + 0, 20, 20);
+                                    gr1.FillEllipse(Brushes.Cyan, 2 + (i - NP_MAX_CHAN) * 14, y1 + 0, 20, 20);
+                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + (i - NP_MAX_CHAN) * 14 + 10, y1 + 10 + 0), drawFormat);
                                 }
                                 //For GPS satellites IDs remain unchanged.
                                 if (i < 12)
                                 {
-                                    gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + i * 14, y1 - 50, 20, 20);
+                                    gr1.DrawEllipse(chipPen, 2 + i * 14, y1 - 50, 20, 20);
                                     gr1.FillEllipse(drawBrush, 2 + i * 14, y1 - 50, 20, 20);
-                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + i * 14 + 10, y1 + 10 - 50), drawFormat);
+                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 - 50), drawFormat);
                                 }
                             }
                         }
@@ -349,9 +357,9 @@ using System.Linq;
                         {
                             if (GBGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.FillEllipse(new SolidBrush(Color.Orange), 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.DrawString(GBGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 + 0, 20, 20);
+                                gr1.FillEllipse(Brushes.Orange, 2 + i * 14, y1 + 0, 20, 20);
+                                gr1.DrawString(GBGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
                             }
                         }
                     }
@@ -359,15 +367,15 @@ using System.Linq;
                 else if (GAGSA.Mode == 'A' || GAGSA.Mode == 'M')
                 {
 
-                    for (int i = 0; i < GBGGA.NumberOfSatellitesInUse; i++)
+                    for (int i = 0; i < 12; i++)
                     {
                         if (GAGSA.SatsInSolution != null)
                         {
                             if (GAGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.FillEllipse(new SolidBrush(Color.Cyan), 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.DrawString(GAGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 + 0, 20, 20);
+                                gr1.FillEllipse(Brushes.Cyan, 2 + i * 14, y1 + 0, 20, 20);
+                                gr1.DrawString(GAGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
                             }
                         }
                     }
@@ -381,9 +389,9 @@ using System.Linq;
                         {
                             if (GLGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(new Pen(Color.Black, 2), 2 + i * 14, y1 + 0, 20, 20);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 + 0, 20, 20);
                                 gr1.FillEllipse(drawBrush, 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.DrawString(GLGSA.SatsInSolution[i].ToString(), new Font("Verdana", 8, FontStyle.Regular), new SolidBrush(Color.Black), new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
+                                gr1.DrawString(GLGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
                             }
                         }
                     }
@@ -416,12 +424,19 @@ using System.Linq;
             }
 
 
+            gr1.Dispose();
+            satFont.Dispose();
+            chipFont.Dispose();
+            chipPen.Dispose();
+            drawFormat.Dispose();
+            Image oldView = picSatView.Image;
             picSatView.Image = bmSatView;
+            if (oldView != null) BeginInvoke(new Action(oldView.Dispose));
         }
 
         private Pen DrawPen(int quality)
         {
-            Pen p = new Pen(Color.White);
+            Pen p;
             if (quality > 0 && quality < 30)
                 p = new Pen(Color.Red, 2);
             else if (quality >= 30 && quality < 40)
@@ -553,8 +568,10 @@ using System.Linq;
                         mDeviceName = (string)lModelKey.GetValue("PortName");
 
                         portname = mDeviceName;
+                        lModelKey.Close();
                     }
                 }
+                lModelKey1.Close();
             }
             return portname;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Collections;
 using System.Text;
@@ -30,9 +31,12 @@ namespace NaviViewer
             else
             {
                 // Closing the writer before clearing the flag releases the file so it can be
-                // opened elsewhere.
-                WriteFile.Close();
-                writelog = false;
+                // opened elsewhere. lockMe waits for a line the receive thread is writing.
+                lock (lockMe)
+                {
+                    WriteFile.Close();
+                    writelog = false;
+                }
                 btnLog.Text = "Log";                
             }
         }      
@@ -736,13 +740,16 @@ namespace NaviViewer
                         }
 
                         // Command replies are shown in a box and kept out of the log file below;
-                        // they still go to the console list.
+                        // they still go to the console list. The box opens on the window's
+                        // thread, so the bytes that follow are handled while it is open.
                         if (dispStr.Contains("$OK") || dispStr.Contains("$ERROR"))
                         {
-                            MessageBox.Show(dispStr, "Message");
+                            BeginInvoke(new Action<string>(reply => MessageBox.Show(reply, "Message")), dispStr);
                         }
                         myUI(dispStr, listBox1);
 
+                        // lockMe keeps btnLog_Click from closing the writer in mid-line.
+                        lock (lockMe)
                         if (writelog == true)
                         {
 
@@ -774,8 +781,8 @@ namespace NaviViewer
                                         // the fraction, which is then turned into degrees. For
                                         // example, 2252.6968 becomes 22.526968, and 22 + 0.526968
                                         // / 60 * 100 = 22.87828.
-                                        double temp0 = double.Parse(data[2]) / 100;//22.87828
-                                        double temp1 = double.Parse(data[4]) / 100;//120.85146
+                                        double temp0 = double.Parse(data[2], CultureInfo.InvariantCulture) / 100;//22.87828
+                                        double temp1 = double.Parse(data[4], CultureInfo.InvariantCulture) / 100;//120.85146
                                         double temp2 = Math.Floor(temp0);
                                         double temp3 = ((temp0 - temp2) / 60 * 100);
                                         lastLat = string.Format("{0:N5}", temp2 + temp3);
@@ -799,8 +806,8 @@ namespace NaviViewer
                                     string[] data = dispStr.Split(',');
                                     if (data[2] != "" && data[4] != "")
                                     {
-                                        double temp0 = double.Parse(data[3]) / 100;//lat
-                                        double temp1 = double.Parse(data[5]) / 100;//lon
+                                        double temp0 = double.Parse(data[3], CultureInfo.InvariantCulture) / 100;//lat
+                                        double temp1 = double.Parse(data[5], CultureInfo.InvariantCulture) / 100;//lon
                                         double temp2 = Math.Floor(temp0);
                                         double temp3 = ((temp0 - temp2) / 60 * 100);
                                         lastLat = string.Format("{0:N5}", temp2 + temp3);
@@ -921,8 +928,8 @@ namespace NaviViewer
                             // is added.
                             if (data[2] != "" && data[2]!="V" && data[4] != "")
                             {
-                                double temp0 = double.Parse(data[3]) / 100;//lat
-                                double temp1 = double.Parse(data[5]) / 100;//lon
+                                double temp0 = double.Parse(data[3], CultureInfo.InvariantCulture) / 100;//lat
+                                double temp1 = double.Parse(data[5], CultureInfo.InvariantCulture) / 100;//lon
                                 double temp2 = Math.Floor(temp0);
                                 double temp3 = ((temp0 - temp2) / 60 * 100);
                                 temp0 = double.Parse(string.Format("{0:N6}", temp2 + temp3));
@@ -1002,7 +1009,7 @@ namespace NaviViewer
                 {
                     // This keeps the ddmm.mmmm form divided by 100, so 2252.6968 is stored as
                     // 22.526968, with the minutes still in the fraction.
-                    GPRMC.Latitude = (Convert.ToDouble(words[2]) / 100.0);
+                    GPRMC.Latitude = (Convert.ToDouble(words[2], CultureInfo.InvariantCulture) / 100.0);
 
                     if (words[3] == "S")
                     {
@@ -1020,14 +1027,14 @@ namespace NaviViewer
 
                 if (words[4] != "") //LONGITUDE METADATA
                 {
-                    GPRMC.Longitude = Convert.ToDouble(words[4]) / 100.0;
+                    GPRMC.Longitude = Convert.ToDouble(words[4], CultureInfo.InvariantCulture) / 100.0;
                     if (words[5] == "E")
                     {
-                        GPRMC.LatitudeHemisphere = Cardinal.East;
+                        GPRMC.LongitudeHemisphere = Cardinal.East;
                     }
                     else
                     {
-                        GPRMC.LatitudeHemisphere = Cardinal.West;
+                        GPRMC.LongitudeHemisphere = Cardinal.West;
                     }
                 }
                 else
@@ -1038,7 +1045,7 @@ namespace NaviViewer
                 if (words[6] != "") //GROUND SPEED METADATA
                 {
                     // One knot is 1.852 km/h, so 10 knots is stored as 18.52.
-                    GPRMC.GroundSpeed = (Convert.ToDouble(words[6]) * 1.852); // nautical bridge knots to km/hr
+                    GPRMC.GroundSpeed = (Convert.ToDouble(words[6], CultureInfo.InvariantCulture) * 1.852); // nautical bridge knots to km/hr
                 }
                 else
                 {
@@ -1047,7 +1054,7 @@ namespace NaviViewer
                 
                 if (words[7] != "") //COURSE METADATA
                 {
-                    GPRMC.Course = Convert.ToDouble(words[7]);
+                    GPRMC.Course = Convert.ToDouble(words[7], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1103,7 +1110,7 @@ namespace NaviViewer
 
                 if (words[2] != "") //LATITUDE METADATA
                 {
-                    GNRMC.Latitude = (Convert.ToDouble(words[2]) / 100.0);
+                    GNRMC.Latitude = (Convert.ToDouble(words[2], CultureInfo.InvariantCulture) / 100.0);
 
                     if (words[3] == "S")
                     {
@@ -1121,14 +1128,14 @@ namespace NaviViewer
 
                 if (words[4] != "") //LONGITUDE METADATA
                 {
-                    GNRMC.Longitude = Convert.ToDouble(words[4]) / 100.0;
+                    GNRMC.Longitude = Convert.ToDouble(words[4], CultureInfo.InvariantCulture) / 100.0;
                     if (words[5] == "E")
                     {
-                        GNRMC.LatitudeHemisphere = Cardinal.East;
+                        GNRMC.LongitudeHemisphere = Cardinal.East;
                     }
                     else
                     {
-                        GNRMC.LatitudeHemisphere = Cardinal.West;
+                        GNRMC.LongitudeHemisphere = Cardinal.West;
                     }
                 }
                 else
@@ -1138,7 +1145,7 @@ namespace NaviViewer
 
                 if (words[6] != "") //GROUND SPEED METADATA
                 {
-                    GNRMC.GroundSpeed = (Convert.ToDouble(words[6]) * 1.852); // nautical bridge knots to km/hr
+                    GNRMC.GroundSpeed = (Convert.ToDouble(words[6], CultureInfo.InvariantCulture) * 1.852); // nautical bridge knots to km/hr
                 }
                 else
                 {
@@ -1147,7 +1154,7 @@ namespace NaviViewer
 
                 if (words[7] != "") //COURSE METADATA
                 {
-                    GNRMC.Course = Convert.ToDouble(words[7]);
+                    GNRMC.Course = Convert.ToDouble(words[7], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1203,7 +1210,7 @@ namespace NaviViewer
 
                 if (words[2] != "") //LATITUDE METADATA
                 {
-                    GBRMC.Latitude = (Convert.ToDouble(words[2]) / 100.0);
+                    GBRMC.Latitude = (Convert.ToDouble(words[2], CultureInfo.InvariantCulture) / 100.0);
 
                     if (words[3] == "S")
                     {
@@ -1221,14 +1228,14 @@ namespace NaviViewer
 
                 if (words[4] != "") //LONGITUDE METADATA
                 {
-                    GBRMC.Longitude = Convert.ToDouble(words[4]) / 100.0;
+                    GBRMC.Longitude = Convert.ToDouble(words[4], CultureInfo.InvariantCulture) / 100.0;
                     if (words[5] == "E")
                     {
-                        GBRMC.LatitudeHemisphere = Cardinal.East;
+                        GBRMC.LongitudeHemisphere = Cardinal.East;
                     }
                     else
                     {
-                        GBRMC.LatitudeHemisphere = Cardinal.West;
+                        GBRMC.LongitudeHemisphere = Cardinal.West;
                     }
                 }
                 else
@@ -1238,7 +1245,7 @@ namespace NaviViewer
 
                 if (words[6] != "") //GROUND SPEED METADATA
                 {
-                    GBRMC.GroundSpeed = (Convert.ToDouble(words[6]) * 1.852); // nautical bridge knots to km/hr
+                    GBRMC.GroundSpeed = (Convert.ToDouble(words[6], CultureInfo.InvariantCulture) * 1.852); // nautical bridge knots to km/hr
                 }
                 else
                 {
@@ -1247,7 +1254,7 @@ namespace NaviViewer
 
                 if (words[7] != "") //COURSE METADATA
                 {
-                    GBRMC.Course = Convert.ToDouble(words[7]);
+                    GBRMC.Course = Convert.ToDouble(words[7], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1303,7 +1310,7 @@ namespace NaviViewer
 
                 if (words[2] != "") //LATITUDE METADATA
                 {
-                    GLRMC.Latitude = (Convert.ToDouble(words[2]) / 100.0);
+                    GLRMC.Latitude = (Convert.ToDouble(words[2], CultureInfo.InvariantCulture) / 100.0);
 
                     if (words[3] == "S")
                     {
@@ -1321,14 +1328,14 @@ namespace NaviViewer
 
                 if (words[4] != "") //LONGITUDE METADATA
                 {
-                    GLRMC.Longitude = Convert.ToDouble(words[4]) / 100.0;
+                    GLRMC.Longitude = Convert.ToDouble(words[4], CultureInfo.InvariantCulture) / 100.0;
                     if (words[5] == "E")
                     {
-                        GLRMC.LatitudeHemisphere = Cardinal.East;
+                        GLRMC.LongitudeHemisphere = Cardinal.East;
                     }
                     else
                     {
-                        GLRMC.LatitudeHemisphere = Cardinal.West;
+                        GLRMC.LongitudeHemisphere = Cardinal.West;
                     }
                 }
                 else
@@ -1338,7 +1345,7 @@ namespace NaviViewer
 
                 if (words[6] != "") //GROUND SPEED METADATA
                 {
-                    GLRMC.GroundSpeed = (Convert.ToDouble(words[6]) * 1.852); // nautical bridge knots to km/hr
+                    GLRMC.GroundSpeed = (Convert.ToDouble(words[6], CultureInfo.InvariantCulture) * 1.852); // nautical bridge knots to km/hr
                 }
                 else
                 {
@@ -1347,7 +1354,7 @@ namespace NaviViewer
 
                 if (words[7] != "") //COURSE METADATA
                 {
-                    GLRMC.Course = Convert.ToDouble(words[7]);
+                    GLRMC.Course = Convert.ToDouble(words[7], CultureInfo.InvariantCulture);
                 }
                 else
                 {

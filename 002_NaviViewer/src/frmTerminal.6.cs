@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -349,7 +350,7 @@ namespace NaviViewer
                 {
                     strMatch = "1";
                     if ((stringArray[stringArray.Count() - 1] == strMatch) || (stringArray[stringArray.Count() - 1] == "")
-                        || (stringArray[stringArray.Count() - 1] != "B") || (stringArray[stringArray.Count() - 1] != "3"))
+                        || (stringArray[stringArray.Count() - 1] != "B") && (stringArray[stringArray.Count() - 1] != "3"))
                     {
                         IsReceived = true;
                     }
@@ -485,7 +486,7 @@ namespace NaviViewer
                 {
                     strMatch = "7";
                     if ((stringArray[stringArray.Count() - 1] == strMatch) || (stringArray[stringArray.Count() - 1] == "")
-                        || (stringArray[stringArray.Count() - 1] != "1") || (stringArray[stringArray.Count() - 1] != "2"))
+                        || (stringArray[stringArray.Count() - 1] != "1") && (stringArray[stringArray.Count() - 1] != "2"))
                     {
                         IsReceived = true;
                     }
@@ -604,8 +605,12 @@ namespace NaviViewer
                         }
                     }
                     return false;
-                // GLGSV looks only in GNGSA.SatsInSolution; GLGSA's list is not consulted here.
+                // GLONASS IDs are looked up in GLGSA and then in the multi-system GNGSA list.
                 case "GLGSV":
+                    if (GLGSA.SatsInSolution != null && GLGSA.SatsInSolution.Contains(satelliteId))
+                    {
+                        return true;
+                    }
                     if (GNGSA.SatsInSolution != null)
                     {
                         int[] satsInSolution = GNGSA.SatsInSolution;
@@ -734,7 +739,7 @@ namespace NaviViewer
                 }
                 if (stringArray[14] != "")
                 {
-                    GPGSA.PDOP = System.Convert.ToDouble(stringArray[14]);
+                    GPGSA.PDOP = System.Convert.ToDouble(stringArray[14], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -742,7 +747,7 @@ namespace NaviViewer
                 }
                 if (stringArray[15] != "")
                 {
-                    GPGSA.HDOP = System.Convert.ToDouble(stringArray[15]);
+                    GPGSA.HDOP = System.Convert.ToDouble(stringArray[15], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -750,7 +755,7 @@ namespace NaviViewer
                 }
                 if (stringArray[16] != "")
                 {
-                    GPGSA.VDOP = System.Convert.ToDouble(stringArray[16]);
+                    GPGSA.VDOP = System.Convert.ToDouble(stringArray[16], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -881,7 +886,7 @@ namespace NaviViewer
                 // The DOP values are read even when SatsInSolution is null.
                 if (stringArray[14] != "")
                 {
-                    GNGSA.PDOP = System.Convert.ToDouble(stringArray[14]);
+                    GNGSA.PDOP = System.Convert.ToDouble(stringArray[14], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -889,7 +894,7 @@ namespace NaviViewer
                 }
                 if (stringArray[15] != "")
                 {
-                    GNGSA.HDOP = System.Convert.ToDouble(stringArray[15]);
+                    GNGSA.HDOP = System.Convert.ToDouble(stringArray[15], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -897,7 +902,7 @@ namespace NaviViewer
                 }
                 if (stringArray[16] != "")
                 {
-                    GNGSA.VDOP = System.Convert.ToDouble(stringArray[16]);
+                    GNGSA.VDOP = System.Convert.ToDouble(stringArray[16], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -952,7 +957,7 @@ namespace NaviViewer
                 }
                 if (stringArray[14] != "")
                 {
-                    GBGSA.PDOP = System.Convert.ToDouble(stringArray[14]);
+                    GBGSA.PDOP = System.Convert.ToDouble(stringArray[14], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -960,7 +965,7 @@ namespace NaviViewer
                 }
                 if (stringArray[15] != "")
                 {
-                    GBGSA.HDOP = System.Convert.ToDouble(stringArray[15]);
+                    GBGSA.HDOP = System.Convert.ToDouble(stringArray[15], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -968,7 +973,7 @@ namespace NaviViewer
                 }
                 if (stringArray[16] != "")
                 {
-                    GBGSA.VDOP = System.Convert.ToDouble(stringArray[16]);
+                    GBGSA.VDOP = System.Convert.ToDouble(stringArray[16], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1024,7 +1029,7 @@ namespace NaviViewer
                 }
                 if (stringArray[14] != "")
                 {
-                    GAGSA.PDOP = System.Convert.ToDouble(stringArray[14]);
+                    GAGSA.PDOP = System.Convert.ToDouble(stringArray[14], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1032,7 +1037,7 @@ namespace NaviViewer
                 }
                 if (stringArray[15] != "")
                 {
-                    GAGSA.HDOP = System.Convert.ToDouble(stringArray[15]);
+                    GAGSA.HDOP = System.Convert.ToDouble(stringArray[15], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1040,7 +1045,7 @@ namespace NaviViewer
                 }
                 if (stringArray[16] != "")
                 {
-                    GAGSA.VDOP = System.Convert.ToDouble(stringArray[16]);
+                    GAGSA.VDOP = System.Convert.ToDouble(stringArray[16], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1096,7 +1101,7 @@ namespace NaviViewer
                 }
                 if (stringArray[14] != "")
                 {
-                    GLGSA.PDOP = System.Convert.ToDouble(stringArray[14]);
+                    GLGSA.PDOP = System.Convert.ToDouble(stringArray[14], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1104,7 +1109,7 @@ namespace NaviViewer
                 }
                 if (stringArray[15] != "")
                 {
-                    GLGSA.HDOP = System.Convert.ToDouble(stringArray[15]);
+                    GLGSA.HDOP = System.Convert.ToDouble(stringArray[15], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1112,7 +1117,7 @@ namespace NaviViewer
                 }
                 if (stringArray[16] != "")
                 {
-                    GLGSA.VDOP = System.Convert.ToDouble(stringArray[16]);
+                    GLGSA.VDOP = System.Convert.ToDouble(stringArray[16], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1154,7 +1159,7 @@ namespace NaviViewer
                     // Dividing by 100 only moves the degree digits in front of the point; the
                     // minutes stay in the fraction. For example "3542.1234" becomes 35.421234,
                     // meaning 35 degrees 42.1234 minutes, not decimal degrees.
-                    GPGGA.Latitude = System.Convert.ToDouble(stringArray[1])/ 100;
+                    GPGGA.Latitude = System.Convert.ToDouble(stringArray[1], CultureInfo.InvariantCulture)/ 100;
                     if (stringArray[2] == "S")
                     {
                         GPGGA.LatitudeHemisphere = Cardinal.South;
@@ -1171,14 +1176,14 @@ namespace NaviViewer
                 if (stringArray[3] != "")
                 {
                     // Same scaling as latitude, e.g. "13945.6789" becomes 139.456789.
-                    GPGGA.Longitude = System.Convert.ToDouble(stringArray[3]) / 100;
+                    GPGGA.Longitude = System.Convert.ToDouble(stringArray[3], CultureInfo.InvariantCulture) / 100;
                     if (stringArray[4] == "E")
                     {
-                        GPGGA.LatitudeHemisphere = Cardinal.East;
+                        GPGGA.LongitudeHemisphere = Cardinal.East;
                     }
                     else
                     {
-                        GPGGA.LatitudeHemisphere = Cardinal.West;
+                        GPGGA.LongitudeHemisphere = Cardinal.West;
                     }
                 }
                 else
@@ -1224,7 +1229,7 @@ namespace NaviViewer
                 }
                 if (stringArray[7] != "")
                 {
-                    GPGGA.HDOP = System.Convert.ToDouble(stringArray[7]);
+                    GPGGA.HDOP = System.Convert.ToDouble(stringArray[7], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1232,7 +1237,7 @@ namespace NaviViewer
                 }
                 if (stringArray[8] != "")
                 {
-                    GPGGA.Altitude = System.Convert.ToDouble(stringArray[8]);
+                    GPGGA.Altitude = System.Convert.ToDouble(stringArray[8], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1269,7 +1274,7 @@ namespace NaviViewer
                 if (stringArray[1] != "")
                 {
 
-                    GNGGA.Latitude = System.Convert.ToDouble(stringArray[1])/100;
+                    GNGGA.Latitude = System.Convert.ToDouble(stringArray[1], CultureInfo.InvariantCulture)/100;
                     if (stringArray[2] == "S")
                     {
                         GNGGA.LatitudeHemisphere = Cardinal.South;
@@ -1285,14 +1290,14 @@ namespace NaviViewer
                 }
                 if (stringArray[3] != "")
                 {
-                    GNGGA.Longitude = System.Convert.ToDouble(stringArray[3])/100;
+                    GNGGA.Longitude = System.Convert.ToDouble(stringArray[3], CultureInfo.InvariantCulture)/100;
                     if (stringArray[4] == "E")
                     {
-                        GNGGA.LatitudeHemisphere = Cardinal.East;
+                        GNGGA.LongitudeHemisphere = Cardinal.East;
                     }
                     else
                     {
-                        GNGGA.LatitudeHemisphere = Cardinal.West;
+                        GNGGA.LongitudeHemisphere = Cardinal.West;
                     }
                 }
                 else
@@ -1336,7 +1341,7 @@ namespace NaviViewer
                 }
                 if (stringArray[7] != "")
                 {
-                    GNGGA.HDOP = System.Convert.ToDouble(stringArray[7]);
+                    GNGGA.HDOP = System.Convert.ToDouble(stringArray[7], CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1344,7 +1349,7 @@ namespace NaviViewer
                 }
                 if (stringArray[8] != "")
                 {
-                    GNGGA.Altitude = System.Convert.ToDouble(stringArray[8]);
+                    GNGGA.Altitude = System.Convert.ToDouble(stringArray[8], CultureInfo.InvariantCulture);
                 }
                 else
                 {

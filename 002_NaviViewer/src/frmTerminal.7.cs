@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Drawing;
 using System.Linq;
 using System.Text;
@@ -37,15 +38,15 @@ namespace NaviViewer
                     // NMEA latitude is ddmm.mmmm, so dividing by 100 does not give decimal
                     // degrees. For example 2503.5 becomes 25.035, where the integer part is
                     // degrees and the fraction is minutes divided by 100.
-                    GLGGA.Latitude = Convert.ToDouble(s[1]) / 100;
+                    GLGGA.Latitude = Convert.ToDouble(s[1], CultureInfo.InvariantCulture) / 100;
                     if (s[2] == "S") GLGGA.LatitudeHemisphere = Cardinal.South;
                     else GLGGA.LatitudeHemisphere = Cardinal.North;
                 }
                 else GLGGA.Latitude = 0.0;
                 if (s[3] != "") {
-                    GLGGA.Longitude = Convert.ToDouble(s[3]) / 100;
-                    if (s[4] == "E") GLGGA.LatitudeHemisphere = Cardinal.East;
-                    else GLGGA.LatitudeHemisphere = Cardinal.West;
+                    GLGGA.Longitude = Convert.ToDouble(s[3], CultureInfo.InvariantCulture) / 100;
+                    if (s[4] == "E") GLGGA.LongitudeHemisphere = Cardinal.East;
+                    else GLGGA.LongitudeHemisphere = Cardinal.West;
                 }
                 else GLGGA.Longitude = 0.0;
 
@@ -76,12 +77,12 @@ namespace NaviViewer
                 else GLGGA.NumberOfSatellitesInUse = 0;
 
                 if (s[7] != "") {
-                    GLGGA.HDOP = Convert.ToDouble(s[7]);
+                    GLGGA.HDOP = Convert.ToDouble(s[7], CultureInfo.InvariantCulture);
                 }
                 else GLGGA.HDOP = 0.0;
 
                 if (s[8] != "") {
-                    GLGGA.Altitude = Convert.ToDouble(s[8]);
+                    GLGGA.Altitude = Convert.ToDouble(s[8], CultureInfo.InvariantCulture);
                 }
                 else GLGGA.Altitude = 0.0;
             }
@@ -110,15 +111,15 @@ namespace NaviViewer
                     GBGGA.Second = 99;
                 }
                 if (s[1] != "") {
-                    GBGGA.Latitude = Convert.ToDouble(s[1]) / 100;
+                    GBGGA.Latitude = Convert.ToDouble(s[1], CultureInfo.InvariantCulture) / 100;
                     if (s[2] == "S") GBGGA.LatitudeHemisphere = Cardinal.South;
                     else GBGGA.LatitudeHemisphere = Cardinal.North;
                 }
                 else GBGGA.Latitude = 0.0;
                 if (s[3] != "") {
-                    GBGGA.Longitude = Convert.ToDouble(s[3]) / 100;
-                    if (s[4] == "E") GBGGA.LatitudeHemisphere = Cardinal.East;
-                    else GBGGA.LatitudeHemisphere = Cardinal.West;
+                    GBGGA.Longitude = Convert.ToDouble(s[3], CultureInfo.InvariantCulture) / 100;
+                    if (s[4] == "E") GBGGA.LongitudeHemisphere = Cardinal.East;
+                    else GBGGA.LongitudeHemisphere = Cardinal.West;
                 }
                 else GBGGA.Longitude = 0.0;
 
@@ -145,12 +146,12 @@ namespace NaviViewer
                 else GBGGA.NumberOfSatellitesInUse = 0;
 
                 if (s[7] != "") {
-                    GBGGA.HDOP = Convert.ToDouble(s[7]);
+                    GBGGA.HDOP = Convert.ToDouble(s[7], CultureInfo.InvariantCulture);
                 }
                 else GBGGA.HDOP = 0.0;
 
                 if (s[8] != "") {
-                    GBGGA.Altitude = Convert.ToDouble(s[8]);
+                    GBGGA.Altitude = Convert.ToDouble(s[8], CultureInfo.InvariantCulture);
                 }
                 else GBGGA.Altitude = 0.0;
             }
@@ -590,8 +591,10 @@ namespace NaviViewer
                 lblN.Visible = false;
                 Pen blackPen = new Pen(Color.Black, 1f);
                 DrawCross(blackPen);
+                blackPen.Dispose();
                 Pen whitePen = new Pen(Color.White, 1f);
                 DrawCircle(whitePen);
+                whitePen.Dispose();
                 picSats.Image = bmSat;
             }
             else {
@@ -612,6 +615,7 @@ namespace NaviViewer
                 Pen whitePen = new Pen(Color.White, 1f);
                 DrawCross(whitePen);
                 DrawCircle(whitePen);
+                whitePen.Dispose();
                 picSats.Image = bmSat;
             }
         }
@@ -795,8 +799,9 @@ namespace NaviViewer
                 button1.Enabled = false;
                 DataArray.Clear();
                 // Bytes are fed one at a time. While paused, k is decremented so the same byte is
-                // retried, and DoEvents keeps the UI responsive so Resume can be clicked.
-                for (int k = 0; k < buffer.Length; k++) {
+                // retried, and DoEvents keeps the UI responsive so Resume can be clicked. A replay
+                // started from inside DoEvents replaces Replaybuffer, and this loop then ends.
+                for (int k = 0; k < buffer.Length && Replaybuffer == buffer; k++) {
                     if (!onlydeviation) {
                         if (playStatus) {
                             Application.DoEvents();
@@ -846,7 +851,7 @@ namespace NaviViewer
 
         /// <summary>
         /// Pausing re-enables the replay button, so a new file can be started while the old loop is
-        /// still spinning.
+        /// still spinning; the old loop ends when the new replay is done.
         /// </summary>
         private void btnStop_Click(object sender, EventArgs e) {
             playStatus = !playStatus;

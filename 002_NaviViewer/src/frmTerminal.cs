@@ -374,7 +374,7 @@ using System.Linq;
                                 if (num == 0x0000)   // plug 
                                 {
                                     this.RefreshComPortList();
-                                    if ((PortInfo != null) && (!this.comport.IsOpen))
+                                    if ((PortInfo != null) && (PortInfo.Count != 0) && (!this.comport.IsOpen))
                                     {
                                         // The loop goes through every saved entry and the last one
                                         // wins. PortInfo is cleared whenever a port is closed, so
@@ -390,8 +390,8 @@ using System.Linq;
                                             this.btnOpenPort.Text = "&Close Port";
                                         }
                                         // Opening happens outside the loop, using whatever name
-                                        // and rate the loop left in place. If PortInfo is empty,
-                                        // the port name that was already set is used.
+                                        // and rate the loop left in place. An empty PortInfo, after
+                                        // a close by hand, opens nothing.
                                         this.comport.Open();
                                         this.receiving = true;
                                         this.t = new Thread(new ThreadStart(this.DoReceive));
@@ -456,6 +456,7 @@ using System.Linq;
             }
             g.DrawLine(pen, new Point(cX - 3, cY), new Point(cX + 3, cY));
             g.DrawLine(pen, new Point(cX, cY - 3), new Point(cX, cY + 3));
+            g.Dispose();
         }
 
         private void DrawCross(Pen pen)
@@ -467,6 +468,7 @@ using System.Linq;
             // inside the outer ring.
             g.DrawLine(pen, new Point(20, cY), new Point(this.picSats.Width - 20, cY));
             g.DrawLine(pen, new Point(cX, 21), new Point(cX, this.picSats.Height - 21));
+            g.Dispose();
 
         }
 
@@ -702,9 +704,8 @@ using System.Linq;
                     }
 
                     // The port is recorded even when no candidate answered, using whatever the
-                    // combo boxes last showed. A name that is already recorded throws into the
-                    // catch below.
-                    PortInfo.Add(cmbPortName.Text, cmbBaudRate.Text);
+                    // combo boxes last showed. A name that is already recorded takes the new rate.
+                    PortInfo[cmbPortName.Text] = cmbBaudRate.Text;
 
                     if (this.comport.IsOpen)
                     {
@@ -726,7 +727,8 @@ using System.Linq;
             byte[] data = new byte[1024];
             try
             {
-                while (this.receiving)
+                // A thread that a later open has replaced in t ends, even if receiving is set again.
+                while (this.receiving && this.t == Thread.CurrentThread)
                 {
                     if (this.comport.BytesToRead > 0)
                     {
@@ -776,11 +778,11 @@ using System.Linq;
             // The value is in NMEA ddmm.mmmm form divided by 100. The fraction times 100 gives
             // minutes and dividing by 60 gives degrees. For example, 35.3012 gives 35 + 30.12/60 =
             // 35.50200.
-            double DD = Math.Floor(pos_dms);
-            double mm = pos_dms - DD;
+            double DD = Math.Floor(Math.Abs(pos_dms));
+            double mm = Math.Abs(pos_dms) - DD;
             string dispLat = string.Format("{0:N5}", DD + mm / 60 * 100);
-            // Zero counts as south. Floor of a negative value rounds away from zero, so the
-            // southern figure is not a mirror of the northern one.
+            // Zero counts as south. A southern value is negative; its size is split the same
+            // way, so the southern figure mirrors the northern one.
             if (pos_dms > 0)
             {
                 dispLat = "LAT:N " + dispLat + "°";  
@@ -794,11 +796,11 @@ using System.Linq;
 
         private string dispLON(double pos_dms)
         {
-            double DD = Math.Floor(pos_dms);
-            double mm = pos_dms - DD;
+            double DD = Math.Floor(Math.Abs(pos_dms));
+            double mm = Math.Abs(pos_dms) - DD;
             string dispLon = string.Format("{0:N5}", DD + mm / 60 * 100);
-            // As in dispLAT, zero counts as west, and negative values go through Floor before
-            // conversion.
+            // As in dispLAT, zero counts as west, and a western (negative) value is split by its
+            // size.
             if (pos_dms > 0)
             {
                 dispLon = "LON:E " + dispLon + "°";  
