@@ -1,3 +1,6 @@
+using System;
+using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -29,6 +32,42 @@ namespace NaviViewer.Tests
             t.Start();
             t.Join();
             App.Ui(() => Application.DoEvents());
+        }
+
+        /// <summary>Feed, from a thread of a culture that may write decimal commas.</summary>
+        static void FeedIn(CultureInfo culture, params string[] lines)
+        {
+            var bytes = Encoding.ASCII.GetBytes(string.Concat(lines));
+            var t = new Thread(() => App.Form.ParseBuffer(bytes)) { CurrentCulture = culture };
+            t.Start();
+            t.Join();
+            App.Ui(() => Application.DoEvents());
+        }
+
+        /// <summary>The GSV sentences for inView satellites numbered from firstId, all at SNR 40.</summary>
+        static string[] Gsv(string talker, int inView, int firstId, string signal = null)
+        {
+            int count = (inView + 3) / 4;
+            return Enumerable.Range(0, count).Select(m =>
+            {
+                var body = "$" + talker + "GSV," + count + "," + (m + 1) + "," + inView.ToString("00");
+                for (int i = m * 4; i < Math.Min(inView, m * 4 + 4); i++) body += "," + (firstId + i).ToString("00") + ",40,090,40";
+                return Sentence(signal == null ? body : body + "," + signal);
+            }).ToArray();
+        }
+
+        /// <summary>How many pixels of a picture have the colour.</summary>
+        static int Pixels(string picture, Color color)
+        {
+            using (var bmp = App.Ui(() => new Bitmap(App.Find<PictureBox>(picture).Image)))
+                return Enumerable.Range(0, bmp.Width * bmp.Height).Count(i => bmp.GetPixel(i % bmp.Width, i / bmp.Width).ToArgb() == color.ToArgb());
+        }
+
+        /// <summary>How many separate runs of the colour cross row y of a picture: one per bar.</summary>
+        static int Runs(string picture, int y, Color color)
+        {
+            using (var bmp = App.Ui(() => new Bitmap(App.Find<PictureBox>(picture).Image)))
+                return Enumerable.Range(0, bmp.Width).Count(x => bmp.GetPixel(x, y).ToArgb() == color.ToArgb() && (x == 0 || bmp.GetPixel(x - 1, y).ToArgb() != color.ToArgb()));
         }
 
         /// <summary>Closes the port and clears the records, as btnOpen_Click does before it opens one.</summary>
@@ -109,6 +148,107 @@ namespace NaviViewer.Tests
                 App.Form.playStatus = play;
                 App.Form.Replaybuffer = null;
             }
+        }
+
+        [Fact]
+        public void AnAfternoonRmcShowsTheUtcHourOnA24HourClock()
+        {
+            ClosePort();
+            Feed(Sentence(RMC.Replace("123519", "143519")));
+            Assert.Equal("GMT: 14:35:19", App.Text("lblTime"));
+        }
+
+        [Fact]
+        public void SouthernAndWesternFixesKeepBothHemispheres()
+        {
+            foreach (var talker in new[] { "GP", "GN", "GL", "GB" })
+            {
+                ClosePort();
+                Feed(Sentence(GGA.Replace("$GP", "$" + talker).Replace(",N,", ",S,").Replace(",E,", ",W,")), Sentence(RMC));
+                Assert.Equal(talker + " LAT:S 48.11730°", talker + " " + App.Text("lblLatitude"));
+                Assert.Equal(talker + " LON:W 11.51667°", talker + " " + App.Text("lblLongitude"));
+            }
+            foreach (var talker in new[] { "GP", "GN", "GB", "GL" })
+            {
+                ClosePort();
+                Feed(Sentence(RMC.Replace("$GP", "$" + talker).Replace(",N,", ",S,").Replace(",E,", ",W,")));
+                object rmc = App.Ui(() => typeof(frmTerminal).GetField(talker + "RMC").GetValue(App.Form));
+                Func<string, object> field = name => rmc.GetType().GetField(name).GetValue(rmc);
+                Assert.Equal(talker + " South West", talker + " " + field("LatitudeHemisphere") + " " + field("LongitudeHemisphere"));
+            }
+        }
+
+        [Fact]
+        public void DecimalPointsAreReadAlikeWhereTheCultureWritesCommas()
+        {
+            ClosePort();
+            FeedIn(new CultureInfo("de-DE"), Sentence(GGA), Sentence(GSA), Sentence(RMC));
+            Assert.Equal("LAT:N 48,11730°", App.Text("lblLatitude"));
+            Assert.Equal("LON:E 11,51667°", App.Text("lblLongitude"));
+            Assert.Equal("ALT:545,4", App.Text("lblAltitude"));
+            Assert.Equal("PDOP:2,50", App.Text("lblPDOP"));
+            Assert.Equal("Speed:41,485 km/hr", App.Text("lblSpeed"));
+        }
+
+        [Fact]
+        public void GsvKeepsTheChosenSignalAndMarksTheSatellitesInTheSystemsGsa()
+        {
+            ClosePort();
+            Assert.Equal(1, App.Form.usersetlevel);
+            // Level 1 leaves out BeiDou B2 ("B") and Galileo E5 ("1") and takes B1 ("1") and E1 ("7").
+            Feed(Gsv("GB", 4, 11, "B").Concat(Gsv("GA", 4, 21, "1")).ToArray());
+            Assert.Equal(0, App.Ui(() => App.Form.GBGSV.Satellites.Count + App.Form.GAGSV.Satellites.Count));
+            Feed(Gsv("GB", 4, 11, "1").Concat(Gsv("GA", 4, 21, "7")).ToArray());
+            Assert.Equal(8, App.Ui(() => App.Form.GBGSV.Satellites.Count + App.Form.GAGSV.Satellites.Count));
+
+            ClosePort();
+            Feed(new[] { Sentence("$GLGSA,A,3,65,66,,,,,,,,,,,2.5,1.3,2.1") }.Concat(Gsv("GL", 4, 65)).ToArray());
+            Assert.Equal(new[] { true, true, false, false }, App.Ui(() => App.Form.GLGSV.Satellites.Values.OrderBy(v => v.Id).Select(v => v.Used).ToArray()));
+        }
+
+        [Fact]
+        public void TheFixViewShowsTheChipsOfEverySystemInTheSolution()
+        {
+            // Galileo alone.
+            ClosePort();
+            Feed(Sentence("$GAGSA,A,3,03,05,,,,,,,,,,,2.5,1.3,2.1"), Sentence(RMC));
+            Assert.True(Pixels("picSatView", Color.Cyan) > 50, "no Galileo chip");
+
+            // GPS mode with BeiDou and Galileo in the same slots: each keeps a row of its own.
+            ClosePort();
+            Feed(Sentence(GSA), Sentence("$GBGSA,A,3,11,12,,,,,,,,,,,2.5,1.3,2.1"), Sentence("$GAGSA,A,3,03,05,,,,,,,,,,,2.5,1.3,2.1"), Sentence(RMC));
+            Assert.True(Pixels("picSatView", Color.Orange) > 50, "the BeiDou chips are hidden");
+            Assert.True(Pixels("picSatView", Color.Cyan) > 50, "no Galileo chip");
+        }
+
+        [Fact]
+        public void EveryBarOfTheSignalViewStaysOnTheCanvas()
+        {
+            // Combined mode: nine GLONASS and twelve BeiDou satellites share one width, which
+            // must fit the twelve BeiDou bars (orange strips at the foot of the 240 row).
+            ClosePort();
+            Feed(new[] { Sentence("$GNGSA,A,3,,,,,,,,,,,,,2.5,1.3,2.1") }.Concat(Gsv("GL", 9, 65)).Concat(Gsv("GB", 12, 1)).Concat(new[] { Sentence(RMC) }).ToArray());
+            Assert.Equal(12, Runs("picSNR", 236, Color.Orange));
+
+            // Combined Galileo row, then BeiDou alone on the 120 row from the left axis.
+            ClosePort();
+            Feed(new[] { Sentence("$GNGSA,A,3,,,,,,,,,,,,,2.5,1.3,2.1"), Sentence("$GBGSA,A,3,01,02,,,,,,,,,,,2.5,1.3,2.1") }
+                .Concat(Gsv("GA", 5, 21)).Concat(Gsv("GB", 6, 1)).Concat(new[] { Sentence(RMC) }).ToArray());
+            Assert.Equal(6, Runs("picSNR", 116, Color.Orange));
+        }
+
+        [Fact]
+        public void EachNewFrameReleasesThePicturesItReplaces()
+        {
+            ClosePort();
+            var epoch = new[] { Sentence(GGA), Sentence(GSA), Sentence(GSV), Sentence(RMC) };
+            Feed(epoch);
+            var names = new[] { "picSats", "picSNR", "picSatView" };
+            var old = names.Select(n => App.Ui(() => App.Find<PictureBox>(n).Image)).ToArray();
+            Feed(epoch);
+            Func<Image, bool> disposed = image => { try { return image.Width < 0; } catch (ArgumentException) { return true; } };
+            for (int i = 0; i < names.Length; i++)
+                Assert.True(App.WaitFor(() => disposed(old[i]), 2000), names[i] + " keeps the image it replaced");
         }
 
         [Fact]

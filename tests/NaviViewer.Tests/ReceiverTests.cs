@@ -18,7 +18,7 @@ namespace NaviViewer.Tests
     /// </summary>
     public class ReceiverTests
     {
-        const string Model6Link = "/dev/ttyUSB21", AgcLink = "/dev/ttyUSB22", RevertLink = "/dev/ttyUSB23";
+        const string Model6Link = "/dev/ttyUSB21", AgcLink = "/dev/ttyUSB22", RevertLink = "/dev/ttyUSB23", LateLink = "/dev/ttyUSB24";
 
         static T Field<T>(object o, string name)
         {
@@ -71,9 +71,82 @@ namespace NaviViewer.Tests
         }
 
         [Fact]
+        public void ClosingAndReopeningAtOnceEndsTheOldReceiveThread()
+        {
+            App.OpenPort();
+            var old = App.Ui(() => Field<Thread>(App.Form, "t"));
+            App.Ui(() => { var b = App.Find<Button>("btnOpenPort"); b.PerformClick(); b.PerformClick(); });
+            Assert.True(App.Ui(() => App.Form.comport.IsOpen));
+            Assert.True(old.Join(2000), "the old receive thread still reads beside the new one");
+        }
+
+        [Fact]
+        public void APlugEventAfterACloseByHandOpensNothing()
+        {
+            App.OpenPort();
+            ClosePort();
+            // WM_DEVICECHANGE, DBT_DEVICEARRIVAL, with a port broadcast (type 3) naming the port.
+            var name = System.Text.Encoding.Unicode.GetBytes(App.Port + "\0");
+            IntPtr header = Marshal.AllocHGlobal(12 + name.Length);
+            try
+            {
+                Marshal.WriteInt32(header, 12 + name.Length);
+                Marshal.WriteInt32(header, 4, 3);
+                Marshal.WriteInt32(header, 8, 0);
+                Marshal.Copy(name, 0, header + 12, name.Length);
+                var m = Message.Create(IntPtr.Zero, 537, new IntPtr(0x8000), header);
+                App.Ui(() => typeof(frmTerminal).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(App.Form, new object[] { m }));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(header);
+            }
+            Assert.False(App.Ui(() => App.Form.comport.IsOpen));
+        }
+
+        [Fact]
+        public void AnOpenByHandAfterADetectThatFoundNothingPollsTheReceiver()
+        {
+            ClosePort();
+            File.Delete(LateLink);
+            Process rx = null;
+            try
+            {
+                App.Ui(() =>
+                {
+                    App.Form.Controls.Find("cmbDetect", true)[0].Text = "BR Detect";
+                    App.Form.Controls.Find("cmbPortName", true)[0].Text = LateLink;
+                });
+                App.Click("btnOpenPort");       // every rate fails: nothing is there yet
+                Assert.False(App.Ui(() => App.Form.comport.IsOpen));
+
+                rx = App.StartReceiver(LateLink);
+                SetText("btnEcoMode", "");
+                App.Ui(() =>
+                {
+                    App.Form.Controls.Find("cmbDetect", true)[0].Text = "General";
+                    App.Form.Controls.Find("cmbBaudRate", true)[0].Text = "9600";
+                });
+                var open = App.Find<Button>("btnOpenPort");
+                App.Form.BeginInvoke(new Action(() => open.PerformClick()));
+                Assert.Null(App.TakeMessage("Error", 3000));
+                Assert.True(App.WaitFor(() => App.Text("btnEcoMode") == "Cont0 Mode", 5000), "no CFG-RXM poll: " + App.Text("btnEcoMode"));
+            }
+            finally
+            {
+                SetText("cmbDetect", "General");
+                SetText("cmbBaudRate", "9600");
+                if (rx != null) Stop(rx);
+            }
+        }
+
+        [Fact]
         public void BrDetectFindsTheReceiverAtTheFirstRate()
         {
             ClosePort();
+            // The stand-in sends an epoch a second and the link keeps it while the port is
+            // closed, so the first one-second probe has a whole epoch to read.
+            Thread.Sleep(1200);
             try
             {
                 App.Ui(() =>
@@ -199,6 +272,9 @@ namespace NaviViewer.Tests
                 ClearConsole();
                 SetText("cmbLogPortBaudRate", c.Item2);
                 App.Click(c.Item1);
+                // The reply shows in the console while its box is still open.
+                Assert.NotNull(App.OpenForm(f => f.GetType().Name == "MessageBoxForm" && f.Text == "Message", 5000));
+                Assert.True(App.WaitFor(() => Console().Any(s => s.StartsWith(c.Item3)), 5000), "the box stopped the receive thread");
                 var message = App.TakeMessage("Message");
                 Assert.True(message != null && message.StartsWith(c.Item3), c.Item1 + " " + c.Item2 + ": " + message);
                 Assert.True(App.WaitFor(() => Console().Any(s => s.StartsWith(c.Item3)), 5000));
