@@ -107,8 +107,6 @@ namespace NaviViewer
                             img.Dispose();
                             return;
                         }
-                        using (var font = new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular))
-                        using (var axisPen = new System.Drawing.Pen(System.Drawing.Color.Black, 2))
                         {
                             float x = 0;
                             float y = 0;
@@ -258,24 +256,24 @@ namespace NaviViewer
                                                 startpoint.Y = 60 - h;
                                                 // The fill colour comes from GetChartItemColor,
                                                 // keyed on SignalQuality truncated to Int16.
-                                                using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + x, startpoint.Y, x, h);
+                                                gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + x, startpoint.Y, x, h);
                                                 // GPS satellites with IDs 193–202 get an 8 px purple
                                                 // strip at the foot of the bar. IDs 33–64 get a blue
                                                 // strip. Other IDs keep only the strength colour.
                                                 if (sat.Id >= 193 && sat.Id <= 202)
                                                 {
-                                                    gra.FillRectangle(System.Drawing.Brushes.Purple, startpoint.X + x, startpoint.Y + h - 8, x, 8);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Purple), startpoint.X + x, startpoint.Y + h - 8, x, 8);
                                                 }
                                                 if (sat.Id >= 33 && sat.Id <= 64)
                                                 {
-                                                    gra.FillRectangle(System.Drawing.Brushes.Blue, startpoint.X + x, startpoint.Y + h - 8, x, 8);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Blue), startpoint.X + x, startpoint.Y + h - 8, x, 8);
                                                 }
-                                                gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + x, startpoint.Y, x, h);
+                                                gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + x, startpoint.Y, x, h);
                                                 // The SNR label is centred 5 px above the bar top,
                                                 // and the ID label 7 px below the baseline. Both use
                                                 // sf, which centres text on both axes.
-                                                gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + x + x / 2, startpoint.Y - 5), sf);
-                                                gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + x + x / 2, startpoint.Y + h + 7), sf);
+                                                gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + x + x / 2, startpoint.Y - 5), sf);
+                                                gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + x + x / 2, startpoint.Y + h + 7), sf);
                                                 startpoint.X = startpoint.X + x * 2;
                                             }
                                         }
@@ -295,17 +293,17 @@ namespace NaviViewer
                                                     // BeiDou at 240. Bars of at most 40 px leave about
                                                     // 20 px in each band for the labels.
                                                     startpoint.Y = 120 - h;
-                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
                                                     // Only GLONASS IDs in 65–88 get the light-blue
                                                     // strip. Other IDs in this list show only the
                                                     // strength colour.
                                                     if (sat.Id >= 65 && sat.Id <= 88)
                                                     {
-                                                        gra.FillRectangle(System.Drawing.Brushes.LightBlue, startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                        gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.LightBlue), startpoint.X + y, startpoint.Y + h - 8, y, 8);
                                                     }
-                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -316,13 +314,13 @@ namespace NaviViewer
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 240 - h;
-                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
                                                     // BeiDou bars always get an orange strip and Galileo
                                                     // bars always get cyan, with no ID range check.
-                                                    gra.FillRectangle(System.Drawing.Brushes.Orange, startpoint.X + y, startpoint.Y + h - 8, y, 8);
-                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Orange), startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -333,11 +331,11 @@ namespace NaviViewer
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 180 - h;
-                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.FillRectangle(System.Drawing.Brushes.Cyan, startpoint.X + y, startpoint.Y + h - 8, y, 8);
-                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Cyan), startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -357,11 +355,11 @@ namespace NaviViewer
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 120 - h;
-                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.FillRectangle(System.Drawing.Brushes.Orange, startpoint.X + y, startpoint.Y + h - 8, y, 8);
-                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Orange), startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -374,11 +372,11 @@ namespace NaviViewer
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 120 - h;
-                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.FillRectangle(System.Drawing.Brushes.Cyan, startpoint.X + y, startpoint.Y + h - 8, y, 8);
-                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Cyan), startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -391,14 +389,14 @@ namespace NaviViewer
                                                 {
                                                     h = System.Convert.ToSingle(sat.SignalQuality) * 40 / SVmaxSNR;
                                                     startpoint.Y = 120 - h;
-                                                    using (var brush = new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality)))) gra.FillRectangle(brush, startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.FillRectangle(new System.Drawing.SolidBrush(GetChartItemColor(System.Convert.ToInt16(sat.SignalQuality))), startpoint.X + y, startpoint.Y, y, h);
                                                     if (sat.Id >= 65 && sat.Id <= 88)
                                                     {
-                                                        gra.FillRectangle(System.Drawing.Brushes.LightBlue, startpoint.X + y, startpoint.Y + h - 8, y, 8);
+                                                        gra.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.LightBlue), startpoint.X + y, startpoint.Y + h - 8, y, 8);
                                                     }
-                                                    gra.DrawRectangle(System.Drawing.Pens.Black, startpoint.X + y, startpoint.Y, y, h);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
-                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), font, System.Drawing.Brushes.Black, new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
+                                                    gra.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), startpoint.X + y, startpoint.Y, y, h);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.SignalQuality).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y - 5), sf);
+                                                    gra.DrawString(System.Convert.ToInt16(sat.Id).ToString(), new System.Drawing.Font("Verdana", 7, System.Drawing.FontStyle.Regular), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new System.Drawing.PointF(startpoint.X + y + y / 2, startpoint.Y + h + 7), sf);
                                                     startpoint.X = startpoint.X + y * 2;
                                                 }
                                             }
@@ -411,14 +409,14 @@ namespace NaviViewer
                                     // Axes and band lines are drawn after the bars so they stay
                                     // visible on top. Horizontal lines at 60, 120, 180 and 240 are
                                     // the band baselines, and the left axis spans 0–240.
-                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 120));
-                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 60), new System.Drawing.Point(216, 60));
-                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 120), new System.Drawing.Point(216, 120));
-                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 180));
-                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 240));
-                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 180), new System.Drawing.Point(216, 180));
-                                    gra.DrawLine(axisPen, new System.Drawing.Point(2, 240), new System.Drawing.Point(216, 240));
-                                    gra.DrawLine(axisPen, new System.Drawing.Point(215, 0), new System.Drawing.Point(215, 240));
+                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 120));
+                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 60), new System.Drawing.Point(216, 60));
+                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 120), new System.Drawing.Point(216, 120));
+                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 180));
+                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 0), new System.Drawing.Point(2, 240));
+                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 180), new System.Drawing.Point(216, 180));
+                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(2, 240), new System.Drawing.Point(216, 240));
+                                    gra.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2), new System.Drawing.Point(215, 0), new System.Drawing.Point(215, 240));
                                     // The bitmap goes to the PictureBox without being disposed
                                     // here, because the control keeps displaying it. The one it
                                     // replaces is disposed on the window's thread, after any

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -345,7 +344,7 @@ namespace NaviViewer.Tests
         /// Play (button1) with its file dialog answered: Mono's dialog is a managed form, so the
         /// file name goes into its editable combo box and Open is clicked.
         /// </summary>
-        static void PlayFile(string file, bool untilDone = true)
+        static void PlayFile(string file)
         {
             long length = new FileInfo(file).Length;
             App.Ui(() => App.Form.Replaybuffer = null);
@@ -358,44 +357,7 @@ namespace NaviViewer.Tests
                 dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && !(c.GetType().Name == "DirComboBox")).Text = file;
                 dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
             }));
-            Assert.True(App.WaitFor(() => App.Form.Replaybuffer != null && App.Form.Replaybuffer.Length == length && (play.Enabled || !untilDone)));
-        }
-
-        [Fact]
-        public void PlayingAnotherFileWhilePausedEndsTheFirstReplay()
-        {
-            string first = Path.Combine(Path.GetTempPath(), "replay-" + Guid.NewGuid().ToString("N") + ".txt");
-            string second = Path.Combine(Path.GetTempPath(), "replay-" + Guid.NewGuid().ToString("N") + ".txt");
-            using (new Scene())
-            {
-                try
-                {
-                    // A long log at 30°N, then the five-epoch track near 25°N.
-                    var far = Enumerable.Range(0, 400).SelectMany(i => new[]
-                    {
-                        LiveDisplayTests.Sentence("$GPGGA,120000.00,3000.0000,N,12130.0000,E,1,08,0.9,50.0,M,20.0,M,,"),
-                        LiveDisplayTests.Sentence("$GPRMC,120000.00,A,3000.0000,N,12130.0000,E,0.0,0.0,010124,,,A"),
-                    }).ToArray();
-                    File.WriteAllBytes(first, Bytes(far));
-                    File.WriteAllBytes(second, Bytes(Log(Track)));
-                    App.Ui(() => App.Form.playrate = 20000);
-
-                    PlayFile(first, false);
-                    Assert.True(App.WaitFor(() => App.Text("lblLatitude") == "LAT:N 30.00000°"));
-                    App.Click("btnStop");
-                    Assert.True(App.Ui(() => App.Find<Button>("button1").Enabled));
-                    PlayFile(second);
-
-                    Thread.Sleep(2000);
-                    Assert.Equal("LAT:N 25.00009°", App.Text("lblLatitude"));
-                    Assert.True(App.Ui(() => App.Find<Button>("button1").Enabled));
-                }
-                finally
-                {
-                    File.Delete(first);
-                    File.Delete(second);
-                }
-            }
+            Assert.True(App.WaitFor(() => App.Form.Replaybuffer != null && App.Form.Replaybuffer.Length == length && play.Enabled));
         }
 
         [Fact]

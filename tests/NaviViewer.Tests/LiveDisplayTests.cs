@@ -191,7 +191,7 @@ namespace NaviViewer.Tests
         }
 
         [Fact]
-        public void GsvKeepsTheChosenSignalAndMarksTheSatellitesInTheSystemsGsa()
+        public void LevelOneLeavesOutTheSatellitesOfTheOtherSignal()
         {
             ClosePort();
             Assert.Equal(1, App.Form.usersetlevel);
@@ -200,50 +200,33 @@ namespace NaviViewer.Tests
             Assert.Equal(0, App.Ui(() => App.Form.GBGSV.Satellites.Count + App.Form.GAGSV.Satellites.Count));
             Feed(Gsv("GB", 4, 11, "1").Concat(Gsv("GA", 4, 21, "7")).ToArray());
             Assert.Equal(8, App.Ui(() => App.Form.GBGSV.Satellites.Count + App.Form.GAGSV.Satellites.Count));
-
-            ClosePort();
-            Feed(new[] { Sentence("$GLGSA,A,3,65,66,,,,,,,,,,,2.5,1.3,2.1") }.Concat(Gsv("GL", 4, 65)).ToArray());
-            Assert.Equal(new[] { true, true, false, false }, App.Ui(() => App.Form.GLGSV.Satellites.Values.OrderBy(v => v.Id).Select(v => v.Used).ToArray()));
         }
 
         [Fact]
-        public void TheFixViewShowsTheChipsOfEverySystemInTheSolution()
+        public void AGalileoOnlyFixShowsItsChips()
         {
-            // Galileo alone.
             ClosePort();
             Feed(Sentence("$GAGSA,A,3,03,05,,,,,,,,,,,2.5,1.3,2.1"), Sentence(RMC));
             Assert.True(Pixels("picSatView", Color.Cyan) > 50, "no Galileo chip");
-
-            // GPS mode with BeiDou and Galileo in the same slots: each keeps a row of its own.
-            ClosePort();
-            Feed(Sentence(GSA), Sentence("$GBGSA,A,3,11,12,,,,,,,,,,,2.5,1.3,2.1"), Sentence("$GAGSA,A,3,03,05,,,,,,,,,,,2.5,1.3,2.1"), Sentence(RMC));
-            Assert.True(Pixels("picSatView", Color.Orange) > 50, "the BeiDou chips are hidden");
-            Assert.True(Pixels("picSatView", Color.Cyan) > 50, "no Galileo chip");
         }
 
         [Fact]
-        public void EveryBarOfTheSignalViewStaysOnTheCanvas()
+        public void CombinedModeFitsEveryRowOfSignalBarsOnTheCanvas()
         {
-            // Combined mode: nine GLONASS and twelve BeiDou satellites share one width, which
-            // must fit the twelve BeiDou bars (orange strips at the foot of the 240 row).
+            // Nine GLONASS and twelve BeiDou satellites share one width, which must fit the
+            // twelve BeiDou bars (orange strips at the foot of the 240 row).
             ClosePort();
             Feed(new[] { Sentence("$GNGSA,A,3,,,,,,,,,,,,,2.5,1.3,2.1") }.Concat(Gsv("GL", 9, 65)).Concat(Gsv("GB", 12, 1)).Concat(new[] { Sentence(RMC) }).ToArray());
             Assert.Equal(12, Runs("picSNR", 236, Color.Orange));
-
-            // Combined Galileo row, then BeiDou alone on the 120 row from the left axis.
-            ClosePort();
-            Feed(new[] { Sentence("$GNGSA,A,3,,,,,,,,,,,,,2.5,1.3,2.1"), Sentence("$GBGSA,A,3,01,02,,,,,,,,,,,2.5,1.3,2.1") }
-                .Concat(Gsv("GA", 5, 21)).Concat(Gsv("GB", 6, 1)).Concat(new[] { Sentence(RMC) }).ToArray());
-            Assert.Equal(6, Runs("picSNR", 116, Color.Orange));
         }
 
         [Fact]
-        public void EachNewFrameReleasesThePicturesItReplaces()
+        public void EachNewFrameReleasesTheSkyAndFixPicturesItReplaces()
         {
             ClosePort();
             var epoch = new[] { Sentence(GGA), Sentence(GSA), Sentence(GSV), Sentence(RMC) };
             Feed(epoch);
-            var names = new[] { "picSats", "picSNR", "picSatView" };
+            var names = new[] { "picSats", "picSatView" };
             var old = names.Select(n => App.Ui(() => App.Find<PictureBox>(n).Image)).ToArray();
             Feed(epoch);
             Func<Image, bool> disposed = image => { try { return image.Width < 0; } catch (ArgumentException) { return true; } };

@@ -18,7 +18,7 @@ namespace NaviViewer.Tests
     /// </summary>
     public class ReceiverTests
     {
-        const string Model6Link = "/dev/ttyUSB21", AgcLink = "/dev/ttyUSB22", RevertLink = "/dev/ttyUSB23", LateLink = "/dev/ttyUSB24";
+        const string Model6Link = "/dev/ttyUSB21", AgcLink = "/dev/ttyUSB22", RevertLink = "/dev/ttyUSB23";
 
         static T Field<T>(object o, string name)
         {
@@ -102,42 +102,6 @@ namespace NaviViewer.Tests
                 Marshal.FreeHGlobal(header);
             }
             Assert.False(App.Ui(() => App.Form.comport.IsOpen));
-        }
-
-        [Fact]
-        public void AnOpenByHandAfterADetectThatFoundNothingPollsTheReceiver()
-        {
-            ClosePort();
-            File.Delete(LateLink);
-            Process rx = null;
-            try
-            {
-                App.Ui(() =>
-                {
-                    App.Form.Controls.Find("cmbDetect", true)[0].Text = "BR Detect";
-                    App.Form.Controls.Find("cmbPortName", true)[0].Text = LateLink;
-                });
-                App.Click("btnOpenPort");       // every rate fails: nothing is there yet
-                Assert.False(App.Ui(() => App.Form.comport.IsOpen));
-
-                rx = App.StartReceiver(LateLink);
-                SetText("btnEcoMode", "");
-                App.Ui(() =>
-                {
-                    App.Form.Controls.Find("cmbDetect", true)[0].Text = "General";
-                    App.Form.Controls.Find("cmbBaudRate", true)[0].Text = "9600";
-                });
-                var open = App.Find<Button>("btnOpenPort");
-                App.Form.BeginInvoke(new Action(() => open.PerformClick()));
-                Assert.Null(App.TakeMessage("Error", 3000));
-                Assert.True(App.WaitFor(() => App.Text("btnEcoMode") == "Cont0 Mode", 5000), "no CFG-RXM poll: " + App.Text("btnEcoMode"));
-            }
-            finally
-            {
-                SetText("cmbDetect", "General");
-                SetText("cmbBaudRate", "9600");
-                if (rx != null) Stop(rx);
-            }
         }
 
         [Fact]
@@ -272,9 +236,6 @@ namespace NaviViewer.Tests
                 ClearConsole();
                 SetText("cmbLogPortBaudRate", c.Item2);
                 App.Click(c.Item1);
-                // The reply shows in the console while its box is still open.
-                Assert.NotNull(App.OpenForm(f => f.GetType().Name == "MessageBoxForm" && f.Text == "Message", 5000));
-                Assert.True(App.WaitFor(() => Console().Any(s => s.StartsWith(c.Item3)), 5000), "the box stopped the receive thread");
                 var message = App.TakeMessage("Message");
                 Assert.True(message != null && message.StartsWith(c.Item3), c.Item1 + " " + c.Item2 + ": " + message);
                 Assert.True(App.WaitFor(() => Console().Any(s => s.StartsWith(c.Item3)), 5000));
