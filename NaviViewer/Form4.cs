@@ -345,14 +345,14 @@ namespace NaviViewer
         }
 
         /// <summary>
-        /// frmTerminal opens the window only while opened is false, so closing resets it and obj.
+        /// frmTerminal opens the window only while opened is false, so closing resets it and deviationForm.
         /// </summary>
         private void Form4_FormClosed(object sender, FormClosedEventArgs e)
         {
             if (form1 != null)
             {
                 form1.opened = false;
-                form1.obj = null;
+                form1.deviationForm = null;
             }
         }
 

@@ -20,14 +20,14 @@ namespace NaviViewer
         /// Called from the receive thread with the enables of GPS, SBAS, Galileo, BeiDou, QZSS and
         /// GLONASS, in that order.
         /// </summary>
-        public void changecheckbox(bool c1, bool c2, bool c3, bool c4, bool c5, bool c6)
+        public void changecheckbox(bool gps, bool sbas, bool galileo, bool beidou, bool qzss, bool glonass)
         {
-            InvokeCheckBoxChecked(this.checkBoxGPS, c1);
-            InvokeCheckBoxChecked(this.checkBoxSBAS, c2);
-            InvokeCheckBoxChecked(this.checkBoxGalileo, c3);
-            InvokeCheckBoxChecked(this.checkBoxBeiDou, c4);
-            InvokeCheckBoxChecked(this.checkBoxQZSS, c5);
-            InvokeCheckBoxChecked(this.checkBoxGLONASS, c6);
+            InvokeCheckBoxChecked(this.checkBoxGPS, gps);
+            InvokeCheckBoxChecked(this.checkBoxSBAS, sbas);
+            InvokeCheckBoxChecked(this.checkBoxGalileo, galileo);
+            InvokeCheckBoxChecked(this.checkBoxBeiDou, beidou);
+            InvokeCheckBoxChecked(this.checkBoxQZSS, qzss);
+            InvokeCheckBoxChecked(this.checkBoxGLONASS, glonass);
         }
 
         // This method checks if the Invoke is required and then uses it safely to set the Checked property
@@ -71,19 +71,19 @@ namespace NaviViewer
                 {
                     // CFG-GNSS: dataToWrite[9] blocks of 8 bytes from offset 10, gnssId at byte 0
                     // and the enable bit at bit 0 of the flags byte 4. The other bits are kept.
-                    int num = dataToWrite[9];
-                    int start = 0x0A;
-                    for (int i = 0; i < num && start + 8 <= dataToWrite.Length - 2; i++)
+                    int blockCount = dataToWrite[9];
+                    int blockOffset = 0x0A;
+                    for (int i = 0; i < blockCount && blockOffset + 8 <= dataToWrite.Length - 2; i++)
                     {
-                        CheckBox box = BoxOfGnssId(dataToWrite[start]);
+                        CheckBox box = BoxOfGnssId(dataToWrite[blockOffset]);
                         if (box != null)
                         {
                             if (box.Checked)
-                                dataToWrite[start + 4] = (byte)(dataToWrite[start + 4] | 0x01);
+                                dataToWrite[blockOffset + 4] = (byte)(dataToWrite[blockOffset + 4] | 0x01);
                             else
-                                dataToWrite[start + 4] = (byte)(dataToWrite[start + 4] & ~0x01);
+                                dataToWrite[blockOffset + 4] = (byte)(dataToWrite[blockOffset + 4] & ~0x01);
                         }
-                        start += 8;
+                        blockOffset += 8;
                     }
                 }
                 else if (dataToWrite[3] == 0x8B)

@@ -457,15 +457,15 @@ namespace NaviViewer
         }
 
         private void toolStripMenuItem5_Click(object sender, EventArgs e) {
-            obj6 = new Form6(this);
-            obj6.StartPosition = FormStartPosition.CenterParent;
-            obj6.ShowDialog();
+            gnssSettingForm = new Form6(this);
+            gnssSettingForm.StartPosition = FormStartPosition.CenterParent;
+            gnssSettingForm.ShowDialog();
         }
 
         private void timeGridToolStripMenuItem_Click(object sender, EventArgs e) {
-            obj7 = new Form7(this);
-            obj7.StartPosition = FormStartPosition.CenterParent;
-            obj7.ShowDialog();
+            timeGridForm = new Form7(this);
+            timeGridForm.StartPosition = FormStartPosition.CenterParent;
+            timeGridForm.ShowDialog();
         }
 
         private void toolStripMenuItem3_Click(object sender, EventArgs e) {
@@ -777,10 +777,10 @@ namespace NaviViewer
                 ggaPlay = true;
                 rmcPlay = true;
 
-                if (obj != null) {
-                    obj.Acculat = 0.0;
-                    obj.Acculon = 0.0;
-                    obj.ClearImage();
+                if (deviationForm != null) {
+                    deviationForm.Acculat = 0.0;
+                    deviationForm.Acculon = 0.0;
+                    deviationForm.ClearImage();
                 }
                 //======軌跡畫面清除====//
                 playStatus = true;
@@ -826,9 +826,9 @@ namespace NaviViewer
                 }
                 // The deviation window gets the data collected during the replay only after all
                 // bytes are processed.
-                if (obj != null) {
-                    obj.TClear();
-                    obj.TDisplaySatellites(DataArray);
+                if (deviationForm != null) {
+                    deviationForm.TClear();
+                    deviationForm.TDisplaySatellites(DataArray);
                 }
                 // The button is disabled during playback so a second replay cannot start inside
                 // the DoEvents loop.
@@ -842,8 +842,8 @@ namespace NaviViewer
         /// </summary>
         private void tmiDeviation_Click(object sender, EventArgs e) {
             if (!opened) {
-                obj = new Form4(this);
-                obj.Show();
+                deviationForm = new Form4(this);
+                deviationForm.Show();
                 opened = true;
                 playStatus = true;
             }
@@ -938,10 +938,10 @@ namespace NaviViewer
                 GBRMC.Longitude = 999;
                 ggaPlay = true;
                 rmcPlay = true;
-                if (obj != null) {
-                    obj.Acculat = 0.0;
-                    obj.Acculon = 0.0;
-                    obj.ClearImage();
+                if (deviationForm != null) {
+                    deviationForm.Acculat = 0.0;
+                    deviationForm.Acculon = 0.0;
+                    deviationForm.ClearImage();
                 }
                 //======軌跡畫面清除====//
                 playStatus = true;
@@ -950,9 +950,9 @@ namespace NaviViewer
                 mainNMEA = "";
                 DataArray.Clear();
                 #endregion 1/2
-                if (obj != null)
+                if (deviationForm != null)
                 {
-                    obj.TClear();
+                    deviationForm.TClear();
                     for (int k = 0; k < Replaybuffer.Length; k++) {
                         if (playStatus) {
                             Application.DoEvents();
@@ -963,7 +963,7 @@ namespace NaviViewer
                             k--;
                         }
                     }
-                    obj.TDisplaySatellites(DataArray);
+                    deviationForm.TDisplaySatellites(DataArray);
                 }
                 else {
                     for (int k = 0; k < Replaybuffer.Length; k++) {

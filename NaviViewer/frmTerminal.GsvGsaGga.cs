@@ -19,42 +19,42 @@ namespace NaviViewer
             try
             {
                 string[] stringArray = System.Text.RegularExpressions.Regex.Split(data, ",");
-                uint num;
+                uint totalMessages;
                 if (stringArray[0] != "")
                 {
-                    num = System.Convert.ToUInt32(stringArray[0]);
+                    totalMessages = System.Convert.ToUInt32(stringArray[0]);
                 }
                 else
                 {
-                    num = 0;
+                    totalMessages = 0;
                 }
-                // num is unsigned, so <= 0 means exactly 0. A count of 0 or above 8 drops the
+                // totalMessages is unsigned, so <= 0 means exactly 0. A count of 0 or above 8 drops the
                 // sentence before anything is stored.
-                if (num > 8 ||num <= 0)
+                if (totalMessages > 8 ||totalMessages <= 0)
                 {
                     return;
                 }
-                GPGSV.TotalNumberOfMessages = num;
-                int num2;
+                GPGSV.TotalNumberOfMessages = totalMessages;
+                int messageNumber;
                 if (stringArray[1] != "")
                 {
-                    num2 = System.Convert.ToInt32(stringArray[1]);
+                    messageNumber = System.Convert.ToInt32(stringArray[1]);
                 }
                 else
                 {
-                    num2 = 0;
+                    messageNumber = 0;
                 }
                 // The display flags are raised on the last message of the group, before this
                 // sentence's own satellites are appended below.
-                if (num != 0 && (num2 == num))
+                if (totalMessages != 0 && (messageNumber == totalMessages))
                 {
-                    ToDisply = true;
-                    ToDisplySNR = true;
+                    ToDisplay = true;
+                    ToDisplaySNR = true;
                 }
                 // A message number outside 0..9 stops here, after the total count and the display
                 // flags have already been updated.
-                if (num2 > 9
-                ||num2 < 0)
+                if (messageNumber > 9
+                ||messageNumber < 0)
                 {
                     return;
                 }
@@ -167,36 +167,36 @@ namespace NaviViewer
             try
             {
                 string[] stringArray = System.Text.RegularExpressions.Regex.Split(data, ",");
-                uint num;
+                uint totalMessages;
                 if (stringArray[0] != "")
                 {
-                    num = System.Convert.ToUInt32(stringArray[0]);
+                    totalMessages = System.Convert.ToUInt32(stringArray[0]);
                 }
                 else
                 {
-                    num = 0;
+                    totalMessages = 0;
                 }
-                if (num > 8 || num <= 0)
+                if (totalMessages > 8 || totalMessages <= 0)
                 {
                     return;
                 }
-                GLGSV.TotalNumberOfMessages = num;
-                int num2;
+                GLGSV.TotalNumberOfMessages = totalMessages;
+                int messageNumber;
                 if (stringArray[1] != "")
                 {
-                    num2 = System.Convert.ToInt32(stringArray[1]);
+                    messageNumber = System.Convert.ToInt32(stringArray[1]);
                 }
                 else
                 {
-                    num2 = 0;
+                    messageNumber = 0;
                 }
-                if (num != 0 && (num2 == num))
+                if (totalMessages != 0 && (messageNumber == totalMessages))
                 {
-                    ToDisply = true;
-                    ToDisplySNR = true;
+                    ToDisplay = true;
+                    ToDisplaySNR = true;
                 }
-                if (num2 > 9
-                || num2 < 0)
+                if (messageNumber > 9
+                || messageNumber < 0)
                 {
                     return;
                 }
@@ -303,36 +303,36 @@ namespace NaviViewer
             try
             {
                 string[] stringArray = System.Text.RegularExpressions.Regex.Split(data, ",");
-                uint num;
+                uint totalMessages;
                 if (stringArray[0] != "")
                 {
-                    num = System.Convert.ToUInt32(stringArray[0]);
+                    totalMessages = System.Convert.ToUInt32(stringArray[0]);
                 }
                 else
                 {
-                    num = 0;
+                    totalMessages = 0;
                 }
-                if (num > 8 || num <= 0)
+                if (totalMessages > 8 || totalMessages <= 0)
                 {
                     return;
                 }
-                GBGSV.TotalNumberOfMessages = num;
-                int num2;
+                GBGSV.TotalNumberOfMessages = totalMessages;
+                int messageNumber;
                 if (stringArray[1] != "")
                 {
-                    num2 = System.Convert.ToInt32(stringArray[1]);
+                    messageNumber = System.Convert.ToInt32(stringArray[1]);
                 }
                 else
                 {
-                    num2 = 0;
+                    messageNumber = 0;
                 }
-                if (num != 0 && (num2 == num))
+                if (totalMessages != 0 && (messageNumber == totalMessages))
                 {
-                    ToDisply = true;
-                    ToDisplySNR = true;
+                    ToDisplay = true;
+                    ToDisplaySNR = true;
                 }
-                if (num2 > 9
-                || num2 < 0)
+                if (messageNumber > 9
+                || messageNumber < 0)
                 {
                     return;
                 }
@@ -439,36 +439,36 @@ namespace NaviViewer
             try
             {
                 string[] stringArray = System.Text.RegularExpressions.Regex.Split(data, ",");
-                uint num;
+                uint totalMessages;
                 if (stringArray[0] != "")
                 {
-                    num = System.Convert.ToUInt32(stringArray[0]);
+                    totalMessages = System.Convert.ToUInt32(stringArray[0]);
                 }
                 else
                 {
-                    num = 0;
+                    totalMessages = 0;
                 }
-                if (num > 8 || num <= 0)
+                if (totalMessages > 8 || totalMessages <= 0)
                 {
                     return;
                 }
-                GAGSV.TotalNumberOfMessages = num;
-                int num2;
+                GAGSV.TotalNumberOfMessages = totalMessages;
+                int messageNumber;
                 if (stringArray[1] != "")
                 {
-                    num2 = System.Convert.ToInt32(stringArray[1]);
+                    messageNumber = System.Convert.ToInt32(stringArray[1]);
                 }
                 else
                 {
-                    num2 = 0;
+                    messageNumber = 0;
                 }
-                if (num != 0 && (num2 == num))
+                if (totalMessages != 0 && (messageNumber == totalMessages))
                 {
-                    ToDisply = true;
-                    ToDisplySNR = true;
+                    ToDisplay = true;
+                    ToDisplaySNR = true;
                 }
-                if (num2 > 9
-                || num2 < 0)
+                if (messageNumber > 9
+                || messageNumber < 0)
                 {
                     return;
                 }
@@ -581,24 +581,22 @@ namespace NaviViewer
                     if (GPGSA.SatsInSolution != null)
                     {
                         int[] satsInSolution = GPGSA.SatsInSolution;
-                        int num = 0;
-                        while (num < satsInSolution.Length)
+                        int i = 0;
+                        while (i < satsInSolution.Length)
                         {
-                            int num3 = satsInSolution[num];
-                            if (num3 == satelliteId)
+                            if (satsInSolution[i] == satelliteId)
                             {
                                 return true;
                             }
-                            num++;
+                            i++;
                         }
                     }
                     if (GNGSA.SatsInSolution != null)
                     {
                         int[] satsInSolution = GNGSA.SatsInSolution;
-                        for (int num = 0; num < satsInSolution.Length; num++)
+                        for (int i = 0; i < satsInSolution.Length; i++)
                         {
-                            int num2 = satsInSolution[num];
-                            if (num2 == satelliteId)
+                            if (satsInSolution[i] == satelliteId)
                             {
                                 return true;
                             }
@@ -614,15 +612,14 @@ namespace NaviViewer
                     if (GNGSA.SatsInSolution != null)
                     {
                         int[] satsInSolution = GNGSA.SatsInSolution;
-                        int num = 0;
-                        while (num < satsInSolution.Length)
+                        int i = 0;
+                        while (i < satsInSolution.Length)
                         {
-                            int num3 = satsInSolution[num];
-                            if (num3 == satelliteId)
+                            if (satsInSolution[i] == satelliteId)
                             {
                                 return true;
                             }
-                            num++;
+                            i++;
                         }
                     }
                     return false;
@@ -630,24 +627,22 @@ namespace NaviViewer
                     if (GBGSA.SatsInSolution != null)
                     {
                         int[] satsInSolution = GBGSA.SatsInSolution;
-                        int num = 0;
-                        while (num < satsInSolution.Length)
+                        int i = 0;
+                        while (i < satsInSolution.Length)
                         {
-                            int num3 = satsInSolution[num];
-                            if (num3 == satelliteId)
+                            if (satsInSolution[i] == satelliteId)
                             {
                                 return true;
                             }
-                            num++;
+                            i++;
                         }
                     }
                     if (GNGSA.SatsInSolution != null)
                     {
                         int[] satsInSolution = GNGSA.SatsInSolution;
-                        for (int num = 0; num < satsInSolution.Length; num++)
+                        for (int i = 0; i < satsInSolution.Length; i++)
                         {
-                            int num2 = satsInSolution[num];
-                            if (num2 == satelliteId)
+                            if (satsInSolution[i] == satelliteId)
                             {
                                 return true;
                             }
@@ -658,24 +653,22 @@ namespace NaviViewer
                     if (GAGSA.SatsInSolution != null)
                     {
                         int[] satsInSolution = GAGSA.SatsInSolution;
-                        int num = 0;
-                        while (num < satsInSolution.Length)
+                        int i = 0;
+                        while (i < satsInSolution.Length)
                         {
-                            int num3 = satsInSolution[num];
-                            if (num3 == satelliteId)
+                            if (satsInSolution[i] == satelliteId)
                             {
                                 return true;
                             }
-                            num++;
+                            i++;
                         }
                     }
                     if (GNGSA.SatsInSolution != null)
                     {
                         int[] satsInSolution = GNGSA.SatsInSolution;
-                        for (int num = 0; num < satsInSolution.Length; num++)
+                        for (int i = 0; i < satsInSolution.Length; i++)
                         {
-                            int num2 = satsInSolution[num];
-                            if (num2 == satelliteId)
+                            if (satsInSolution[i] == satelliteId)
                             {
                                 return true;
                             }

@@ -490,16 +490,16 @@ namespace NaviViewer
            
             try{
                 //UBLOX responses
-                byte[] temp = ubx.Parse(btData);
-                if (temp != null)
+                byte[] ubxFrame = ubx.Parse(btData);
+                if (ubxFrame != null)
                 {
                     // startup acknowledgment
-                    if (UBX.StartWith(temp, startAckData))
+                    if (UBX.StartWith(ubxFrame, startAckData))
                     {
                     }
 
                     // Polling acknowledgments - each ublox type of receiver has a different command sent, so receiver ACK length is different too          
-                    else if (UBX.StartWith(temp, ModeAckData))
+                    else if (UBX.StartWith(ubxFrame, ModeAckData))
                     {
                         // Once a U8 power mode has been seen, a later poll acknowledgement leaves
                         // the button text alone, so the Cont0, Cont4 or PS label stays on show.
@@ -517,7 +517,7 @@ namespace NaviViewer
 
                     }
                     //ECO Mode for 6,7,8
-                    else if (UBX.StartWith(temp, EcoModeAckData))
+                    else if (UBX.StartWith(ubxFrame, EcoModeAckData))
                     {
                         EcoMode_Active = true;
                         myTextUI("Eco Mode", btnEcoMode);
@@ -526,165 +526,162 @@ namespace NaviViewer
                         ProtocolVersion = "";
                     }
                     //MAX Mode for 6,7,8
-                    else if (UBX.StartWith(temp, MaxModeAckData))
+                    else if (UBX.StartWith(ubxFrame, MaxModeAckData))
                     {
                         EcoMode_Active = false;
                         myTextUI("Max Mode", btnEcoMode);
                         ProtocolVersion = "";
                     }
                     //cont0 for 8
-                    else if (UBX.StartWith(temp, Continuous0ModeAckData))
+                    else if (UBX.StartWith(ubxFrame, Continuous0ModeAckData))
                     {
 
                         myTextUI("Cont0 Mode", btnEcoMode);
                         ProtocolVersion = "U8";
                     }
                     //cont4 for 8
-                    else if (UBX.StartWith(temp, Continuous4ModeAckData))
+                    else if (UBX.StartWith(ubxFrame, Continuous4ModeAckData))
                     {
 
                         myTextUI("Cont4 Mode", btnEcoMode);
                         ProtocolVersion = "U8";
                     }
                     //energy for 8
-                    else if (UBX.StartWith(temp, PowerSaveModeAckData))
+                    else if (UBX.StartWith(ubxFrame, PowerSaveModeAckData))
                     {
 
                         myTextUI("PS Mode", btnEcoMode);
                         ProtocolVersion = "U8";
                     }
-                    else if (UBX.StartWith(temp, GNSSNAK))
+                    else if (UBX.StartWith(ubxFrame, GNSSNAK))
                     {
                         // A not-acknowledged GNSS query is retried with the M8 form of the poll.
                         comport.Write(M8GNSSPOLL, 0, M8GNSSPOLL.Length);
                     }
-                    else if (UBX.StartWith(temp, M8GNSSSETTINGNAK))
+                    else if (UBX.StartWith(ubxFrame, M8GNSSSETTINGNAK))
                     {
                         this.myMessageBox("GSNN Setting Failed !");
                     }
-                    else if (UBX.StartWith(temp, M8GNSSACK))
+                    else if (UBX.StartWith(ubxFrame, M8GNSSACK))
                     {
                         //m8na
-                        if (obj6 != null)
+                        if (gnssSettingForm != null)
                         {
                             //GNSS GP GL BD GA
-                            int num = temp[9];
-                            // The reply carries temp[9] blocks of 8 bytes, the first at offset 10.
+                            int blockCount = ubxFrame[9];
+                            // The reply carries ubxFrame[9] blocks of 8 bytes, the first at offset 10.
                             // Byte 0 of a block is the system id and byte 4 is compared with 1 to
                             // set its checkbox flag. For example, the third block starts at 10 +
                             // 2*8 = 26, so its flag is read at 30. Ids other than 0, 1, 2, 3, 5
                             // and 6 leave every flag unchanged.
-                            int start = 0x0A;
-                            for (int i = 0; i < num; i++)
+                            int blockOffset = 0x0A;
+                            for (int i = 0; i < blockCount; i++)
                             {
-                                if (temp[start] == 0)
+                                if (ubxFrame[blockOffset] == 0)
                                 {
-                                    if (temp[start + 4] == 1)
-                                        form6_flagc1 = true;
+                                    if (ubxFrame[blockOffset + 4] == 1)
+                                        gpsEnabled = true;
                                     else
-                                        form6_flagc1 = false;
+                                        gpsEnabled = false;
 
 
                                 }
-                                else if (temp[start] == 1)
+                                else if (ubxFrame[blockOffset] == 1)
                                 {
-                                    if (temp[start + 4] == 1)
-                                        form6_flagc2 = true;
+                                    if (ubxFrame[blockOffset + 4] == 1)
+                                        sbasEnabled = true;
                                     else
-                                        form6_flagc2 = false;
+                                        sbasEnabled = false;
                                 }
-                                else if (temp[start] == 2)
+                                else if (ubxFrame[blockOffset] == 2)
                                 {
-                                    if (temp[start + 4] == 1)
-                                        form6_flagc3 = true;
+                                    if (ubxFrame[blockOffset + 4] == 1)
+                                        galileoEnabled = true;
                                     else
-                                        form6_flagc3 = false;
+                                        galileoEnabled = false;
                                 }
-                                else if (temp[start] == 3)
+                                else if (ubxFrame[blockOffset] == 3)
                                 {
-                                    if (temp[start + 4] == 1)
-                                        form6_flagc4 = true;
+                                    if (ubxFrame[blockOffset + 4] == 1)
+                                        beidouEnabled = true;
                                     else
-                                        form6_flagc4 = false;
+                                        beidouEnabled = false;
                                 }
-                                else if (temp[start] == 5)
+                                else if (ubxFrame[blockOffset] == 5)
                                 {
-                                    if (temp[start + 4] == 1)
-                                        form6_flagc5 = true;
+                                    if (ubxFrame[blockOffset + 4] == 1)
+                                        qzssEnabled = true;
                                     else
-                                        form6_flagc5 = false;
+                                        qzssEnabled = false;
                                 }
-                                else if (temp[start] == 6)
+                                else if (ubxFrame[blockOffset] == 6)
                                 {
-                                    if (temp[start + 4] == 1)
-                                        form6_flagc6 = true;
+                                    if (ubxFrame[blockOffset + 4] == 1)
+                                        glonassEnabled = true;
                                     else
-                                        form6_flagc6 = false;
+                                        glonassEnabled = false;
                                 }
-                                start += 8;
+                                blockOffset += 8;
                             }
                             // The raw reply is passed on with the flags so the settings form can
                             // build its next request from it.
-                            obj6.queryResult = temp;
-                            obj6.changecheckbox(form6_flagc1, form6_flagc2, form6_flagc3, form6_flagc4, form6_flagc5, form6_flagc6);
+                            gnssSettingForm.queryResult = ubxFrame;
+                            gnssSettingForm.changecheckbox(gpsEnabled, sbasEnabled, galileoEnabled, beidouEnabled, qzssEnabled, glonassEnabled);
                         }
                     }
                     //other receiver
-                    else if (UBX.StartWith(temp, GNSSAckData))
+                    else if (UBX.StartWith(ubxFrame, GNSSAckData))
                     {
                         //GNSS GP GL BD GA
-                        if (temp[74] == 1)
-                            form6_flagc1 = true;
+                        if (ubxFrame[74] == 1)
+                            gpsEnabled = true;
                         else
-                            form6_flagc1 = false;
+                            gpsEnabled = false;
 
-                        if (temp[79] == 1)
-                            form6_flagc2 = true;
+                        if (ubxFrame[79] == 1)
+                            sbasEnabled = true;
                         else
-                            form6_flagc2 = false;
+                            sbasEnabled = false;
 
-                        if (temp[84] == 1)
-                            form6_flagc3 = true;
+                        if (ubxFrame[84] == 1)
+                            galileoEnabled = true;
                         else
-                            form6_flagc3 = false;
+                            galileoEnabled = false;
 
-                        if (temp[89] == 1)
-                            form6_flagc4 = true;
+                        if (ubxFrame[89] == 1)
+                            beidouEnabled = true;
                         else
-                            form6_flagc4 = false;
+                            beidouEnabled = false;
 
-                        if (temp[94] == 1)
-                            form6_flagc5 = true;
+                        if (ubxFrame[94] == 1)
+                            qzssEnabled = true;
                         else
-                            form6_flagc5 = false;
+                            qzssEnabled = false;
 
-                        if (temp[99] == 1)
-                            form6_flagc6 = true;
+                        if (ubxFrame[99] == 1)
+                            glonassEnabled = true;
                         else
-                            form6_flagc6 = false;
+                            glonassEnabled = false;
 
-                        if (obj6 != null)
+                        if (gnssSettingForm != null)
                         {
-                            obj6.queryResult = temp;
-                            obj6.changecheckbox(form6_flagc1, form6_flagc2, form6_flagc3, form6_flagc4, form6_flagc5, form6_flagc6);
+                            gnssSettingForm.queryResult = ubxFrame;
+                            gnssSettingForm.changecheckbox(gpsEnabled, sbasEnabled, galileoEnabled, beidouEnabled, qzssEnabled, glonassEnabled);
                         }
                     }
-                    else if (UBX.StartWith(temp, AGCAckData))
+                    else if (UBX.StartWith(ubxFrame, AGCAckData))
                     {
                         // Bytes 24 and 25 form a little-endian 16-bit value, shown as a percentage
                         // of full scale 8191. For example, 24 = 0x00 and 25 = 0x10 give 4096,
                         // which is 4096 / 8191 * 100, about 50.0.
-                        byte[] tm = new byte[2];
-                        tm[0] = temp[25];
-                        tm[1] = temp[24];
-                        UInt32 y = (UInt32)(tm[0] << 8) | tm[1];
-                        agcP = (float)y / 8191 * 100;
+                        UInt32 agcCount = (UInt32)(ubxFrame[25] << 8) | ubxFrame[24];
+                        agcP = (float)agcCount / 8191 * 100;
                     }
-                    else if (UBX.StartWith(temp, TimeGridAckData))
+                    else if (UBX.StartWith(ubxFrame, TimeGridAckData))
                     {
-                        if (obj7 != null)
+                        if (timeGridForm != null)
                         {
-                            obj7.SetData(temp);
+                            timeGridForm.SetData(ubxFrame);
                         }
                     }
                 }
@@ -694,31 +691,31 @@ namespace NaviViewer
             try
             {
                 // look for the start of the message
-                if (btData == NP_MAX_CHAN) plusF = true;
+                if (btData == '$') inSentence = true;
 
                 // look for the end of the message
-                if (plusF)
+                if (inSentence)
                 {
 
                     // Add the bytes to the data buffer until an EOL character
                     if (btData > 0)
                     {
-                        // On overflow the partial line is dropped and the index rewinds, but plusF
+                        // On overflow the partial line is dropped and the index rewinds, but inSentence
                         // stays set, so the following bytes are collected into a fresh buffer
                         // until the next LF.
-                        if (tindex >= NP_MAX_DATA_LEN) { tindex = 0; return; }
-                        testData[tindex++] = btData;
+                        if (lineLength >= NP_MAX_DATA_LEN) { lineLength = 0; return; }
+                        lineBuffer[lineLength++] = btData;
                     }
                     // A line is handled only when LF arrives, because serial reads can split a
                     // sentence across buffers. Bytes before the first start byte are dropped,
-                    // since plusF is still false.
+                    // since inSentence is still false.
                     if (btData == 0x0A) //important- only count when 0x0A comes.
                     {
                         dispStr = "";
                         // The line still ends in CR LF here, which is why every IsValid call below
                         // trims it first; the checksum compare would fail on the trailing
                         // characters.
-                        dispStr = System.Text.Encoding.Default.GetString(testData, 0, tindex);
+                        dispStr = System.Text.Encoding.Default.GetString(lineBuffer, 0, lineLength);
                         // A line that passes the checksum while auto-detect runs marks the current
                         // port settings as producing valid sentences.
                         if (IsValid(dispStr.Trim()) && tmAutoDetect.Enabled==true) AutoDetectNmeaFlg = true;
@@ -758,7 +755,7 @@ namespace NaviViewer
                                 // The raw line, CR LF included, is appended and flushed at once,
                                 // so the file is complete up to the last sentence if the program
                                 // stops.
-                                WriteFile.Write(System.Text.Encoding.Default.GetString(testData, 0, tindex));
+                                WriteFile.Write(System.Text.Encoding.Default.GetString(lineBuffer, 0, lineLength));
                                 WriteFile.Flush();
                             }
                         }
@@ -797,7 +794,7 @@ namespace NaviViewer
                                     if (ggaPlay == true)
                                     {
                                         rmcPlay = false;
-                                        if (obj != null) obj.DisplaySatellites();
+                                        if (deviationForm != null) deviationForm.DisplaySatellites();
                                     }
 
                                 }
@@ -819,7 +816,7 @@ namespace NaviViewer
                                     if (rmcPlay == true)
                                     {
                                         ggaPlay = false;
-                                        if (obj != null) obj.DisplaySatellites();
+                                        if (deviationForm != null) deviationForm.DisplaySatellites();
                                     }
 
                                 }
@@ -827,9 +824,9 @@ namespace NaviViewer
                         }
                         // The buffer, flag and index are reset after every complete line, valid or
                         // not, so the next start byte begins a fresh sentence.
-                        Array.Clear(testData, 0, NP_MAX_DATA_LEN);
-                        plusF = false;
-                        tindex = 0;
+                        Array.Clear(lineBuffer, 0, NP_MAX_DATA_LEN);
+                        inSentence = false;
+                        lineLength = 0;
                     }
 
                 }
@@ -843,28 +840,28 @@ namespace NaviViewer
 
         /// <summary>
         /// Replay variant of ProcessNMEA that only collects track points into DataArray, with no
-        /// display, logging or binary frame handling. It shares testData, tindex and plusF with
+        /// display, logging or binary frame handling. It shares lineBuffer, lineLength and inSentence with
         /// ProcessNMEA, so the two must not run on the same stream at once.
         /// </summary>
         public void TProcessNMEA(byte btData)
         {
             // look for the start of the message
-            if (btData == NP_MAX_CHAN) plusF = true;
+            if (btData == '$') inSentence = true;
 
             // look for the end of the message
-            if (plusF)
+            if (inSentence)
             {
 
                 // Add the bytes to the data buffer until an EOL character
                 if (btData > 0)
                 {
-                    if (tindex >= NP_MAX_DATA_LEN) { tindex = 0; return; }
-                    testData[tindex++] = btData;
+                    if (lineLength >= NP_MAX_DATA_LEN) { lineLength = 0; return; }
+                    lineBuffer[lineLength++] = btData;
                 }
                 if (btData == 0x0A) //important- only count when 0x0A comes.
                 {
                     dispStr = "";
-                    dispStr = System.Text.Encoding.Default.GetString(testData, 0, tindex);
+                    dispStr = System.Text.Encoding.Default.GetString(lineBuffer, 0, lineLength);
                     if (IsValid(dispStr.Trim()))
                     {
                         if(getNMEAFlag)
@@ -941,10 +938,10 @@ namespace NaviViewer
                             }
                         }
                     }
-                    Array.Clear(testData, 0, NP_MAX_DATA_LEN);
-                    plusF = false;
+                    Array.Clear(lineBuffer, 0, NP_MAX_DATA_LEN);
+                    inSentence = false;
                     dispStr = "";
-                    tindex = 0;
+                    lineLength = 0;
                 }
 
             }

@@ -590,7 +590,7 @@ namespace NaviViewer
                             {
                                 // gnssackflag is set when the short acknowledgement matches. While
                                 // it stays set, the text framer below will not restart on
-                                // NP_MAX_CHAN, so the long reply that follows can be collected in
+                                // '$', so the long reply that follows can be collected in
                                 // binary mode.
                                 gnssackflag = true;
                             }
@@ -600,64 +600,64 @@ namespace NaviViewer
                             // becomes a checkbox state, and 1 means checked.
                             if (queryData != null && queryData.Length > 106)
                             {
-                                // The long reply has arrived, so text framing on NP_MAX_CHAN is
+                                // The long reply has arrived, so text framing on '$' is
                                 // allowed again.
                                 gnssackflag = false;
                                 if (queryData[74] == 1)
                                 {
-                                    form6_flagc1 = true;
+                                    gpsEnabled = true;
                                 }
                                 else
                                 {
-                                    form6_flagc1 = false;
+                                    gpsEnabled = false;
                                 }
                                 if (queryData[79] == 1)
                                 {
-                                    form6_flagc2 = true;
+                                    sbasEnabled = true;
                                 }
                                 else
                                 {
-                                    form6_flagc2 = false;
+                                    sbasEnabled = false;
                                 }
                                 if (queryData[84] == 1)
                                 {
-                                    form6_flagc3 = true;
+                                    galileoEnabled = true;
                                 }
                                 else
                                 {
-                                    form6_flagc3 = false;
+                                    galileoEnabled = false;
                                 }
                                 if (queryData[89] == 1)
                                 {
-                                    form6_flagc4 = true;
+                                    beidouEnabled = true;
                                 }
                                 else
                                 {
-                                    form6_flagc4 = false;
+                                    beidouEnabled = false;
                                 }
                                 if (queryData[94] == 1)
                                 {
-                                    form6_flagc5 = true;
+                                    qzssEnabled = true;
                                 }
                                 else
                                 {
-                                    form6_flagc5 = false;
+                                    qzssEnabled = false;
                                 }
                                 if (queryData[99] == 1)
                                 {
-                                    form6_flagc6 = true;
+                                    glonassEnabled = true;
                                 }
                                 else
                                 {
-                                    form6_flagc6 = false;
+                                    glonassEnabled = false;
                                 }
                                 binaryMode = false;
                                 binMsgLength = 0;
                                 queryData = null;
-                                // obj6 receives the six states only after the binary state is
+                                // gnssSettingForm receives the six states only after the binary state is
                                 // reset. The call happens while queryData is null, and the resize
                                 // below then recreates it.
-                                obj6.changecheckbox(form6_flagc1, form6_flagc2, form6_flagc3, form6_flagc4, form6_flagc5, form6_flagc6);
+                                gnssSettingForm.changecheckbox(gpsEnabled, sbasEnabled, galileoEnabled, beidouEnabled, qzssEnabled, glonassEnabled);
                             }
                             Array.Resize<byte>(ref queryData, 1024);
                             break;
@@ -697,14 +697,14 @@ namespace NaviViewer
 
 
                 //等于0xb5或者0x62放在一个NMEA解析的下面是因为防止串口读取不均匀的情况下，0xb5出现在报文的中间，单独开辟出来作为接受GNSS ACK专用的字节序列
-                if (btData == NP_MAX_CHAN && !gnssackflag)
+                if (btData == '$' && !gnssackflag)
                 {
-                    plusF = true;
+                    inSentence = true;
                     // Starting a text sentence discards any partly collected binary message
                     // length.
                     binMsgLength = 0;
                 }
-                if (plusF)
+                if (inSentence)
                 {
                     // Zero bytes are never stored, so a NUL in the stream does not end up inside
                     // the decoded sentence.
@@ -713,12 +713,12 @@ namespace NaviViewer
                         // If a sentence overruns NP_MAX_DATA_LEN bytes, the index is rewound and
                         // this byte is dropped. The sentence then continues to collect from the
                         // start of the buffer until the next linefeed.
-                        if (tindex >= NP_MAX_DATA_LEN)
+                        if (lineLength >= NP_MAX_DATA_LEN)
                         {
-                            tindex = 0; // roll it back to the begining
+                            lineLength = 0; // roll it back to the begining
                             return;
                         }
-                        testData[tindex++] = btData;
+                        lineBuffer[lineLength++] = btData;
                     }
                     
                     // A linefeed completes the sentence. It has already been stored, so dispStr
@@ -728,7 +728,7 @@ namespace NaviViewer
                         dispStr = ""; // reset at every iteration
                         
                         #region 显示并记录接收到的报文
-                        dispStr = System.Text.Encoding.Default.GetString(testData, 0, tindex);
+                        dispStr = System.Text.Encoding.Default.GetString(lineBuffer, 0, lineLength);
 
                         // A checksum-valid line only counts toward auto-detection while the
                         // detection timer is running.
@@ -766,7 +766,7 @@ namespace NaviViewer
                         lock (lockMe)
                         if (writelog && !(dispStr.Contains("$OK") || dispStr.Contains("$ERROR")))
                         {
-                            WriteFile.Write(System.Text.Encoding.Default.GetString(testData, 0, tindex));
+                            WriteFile.Write(System.Text.Encoding.Default.GetString(lineBuffer, 0, lineLength));
                             // Each line is flushed at once so the log stays complete if the
                             // application closes without stopping the log.
                             WriteFile.Flush();
@@ -817,9 +817,9 @@ namespace NaviViewer
                                     if(ggaPlay)
                                     {
                                         rmcPlay = false;
-                                        if (obj!=null)
+                                        if (deviationForm!=null)
                                         {
-                                            obj.DisplaySatellites();
+                                            deviationForm.DisplaySatellites();
                                         }
                                     }
                                 }
@@ -842,9 +842,9 @@ namespace NaviViewer
                                     if(rmcPlay)
                                     {
                                         ggaPlay = false;
-                                        if (obj!=null)
+                                        if (deviationForm!=null)
                                         {
-                                            obj.DisplaySatellites();
+                                            deviationForm.DisplaySatellites();
                                         }
                                     }
                                 }
@@ -855,9 +855,9 @@ namespace NaviViewer
                         #endregion
 
                         // restart the index
-                        Array.Clear(testData, 0, NP_MAX_DATA_LEN);
-                        plusF = false;
-                        tindex = 0;
+                        Array.Clear(lineBuffer, 0, NP_MAX_DATA_LEN);
+                        inSentence = false;
+                        lineLength = 0;
                     }
                 }
             }
@@ -871,28 +871,28 @@ namespace NaviViewer
         unsafe public void TProcessNMEA(byte btData)
         {
             // TProcessNMEA uses the same text framing as ProcessNMEA but ignores binary replies.
-            // It only collects positions into DataArray for the scatter plot. It shares testData,
-            // tindex and plusF with ProcessNMEA, so the two must not be fed at the same time.
-            if (btData == NP_MAX_CHAN)
+            // It only collects positions into DataArray for the scatter plot. It shares lineBuffer,
+            // lineLength and inSentence with ProcessNMEA, so the two must not be fed at the same time.
+            if (btData == '$')
             {
-                plusF = true;
+                inSentence = true;
             }
-            if (plusF)
+            if (inSentence)
             {
 
                 if (btData > 0) // if not terminator add it to the buffer
                 {
-                    if (tindex >= NP_MAX_DATA_LEN)
+                    if (lineLength >= NP_MAX_DATA_LEN)
                     {
-                        tindex = 0; // roll it back to the begining
+                        lineLength = 0; // roll it back to the begining
                         return;
                     }
-                    testData[tindex++] = btData;
+                    lineBuffer[lineLength++] = btData;
                 }
                 if (btData == (byte)0x0A) // detect '\n' // got linefeed
                 {
                         dispStr = ""; // reset at every iteration
-                        dispStr = System.Text.Encoding.Default.GetString(testData, 0, tindex);
+                        dispStr = System.Text.Encoding.Default.GetString(lineBuffer, 0, lineLength);
                         // verify checksum
                         if (IsValid(dispStr.Trim())) 
                         {
@@ -965,10 +965,10 @@ namespace NaviViewer
                         
 
                         // restart the index
-                        Array.Clear(testData, 0, NP_MAX_DATA_LEN);
-                        plusF = false;
+                        Array.Clear(lineBuffer, 0, NP_MAX_DATA_LEN);
+                        inSentence = false;
                         dispStr = "";
-                        tindex = 0;
+                        lineLength = 0;
                 }
             }
 

@@ -22,7 +22,7 @@ using System.Linq;
             Font satFont = new Font("Verdana", 10, FontStyle.Regular), chipFont = new Font("Verdana", 8, FontStyle.Regular);
             Pen chipPen = new Pen(Color.Black, 2);
 
-            if (ToDisply)
+            if (ToDisplay)
             {
                 bmSat = new Bitmap(342, 342);
                 Graphics gr = Graphics.FromImage(bmSat);
@@ -218,7 +218,7 @@ using System.Linq;
                     // The old bitmap is disposed on the window's thread, after any paint that uses it.
                     if (old != null) BeginInvoke(new Action(old.Dispose));
 
-                    ToDisply = false;
+                    ToDisplay = false;
 
 
                 }

@@ -9,7 +9,7 @@ namespace NaviViewer
         /// <summary>
         /// Renders one frame of the signal-strength chart into picSNR, then empties the four
         /// satellite lists so the next frame starts from fresh sentences. It does nothing unless
-        /// ToDisplySNR is set, and it clears that flag only after a full draw.
+        /// ToDisplaySNR is set, and it clears that flag only after a full draw.
         /// </summary>
         private void DisplaySNR()
         {
@@ -18,7 +18,7 @@ namespace NaviViewer
             sf.LineAlignment = System.Drawing.StringAlignment.Center;
             // Acts as a one-shot trigger. If every list is empty, the early return below leaves
             // this flag set and the lists untouched, so the next call tries again.
-            if (ToDisplySNR == true)
+            if (ToDisplaySNR == true)
             {
                 // GPS bars are scaled against their own maximum. All other systems share SVmaxSNR,
                 // so their bars are comparable with each other but not with the GPS row.
@@ -435,7 +435,7 @@ namespace NaviViewer
                                     // The flag is reset only at the end of a full draw, so a new
                                     // set of sentences must set it again before another frame is
                                     // drawn.
-                                    ToDisplySNR = false;
+                                    ToDisplaySNR = false;
                                 }
                             }
                         }

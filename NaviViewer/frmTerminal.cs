@@ -24,19 +24,19 @@ using System.Linq;
 
         private string dispStr = "";
         public int playrate = 50000;  // default
-        private Form6 obj6;
+        private Form6 gnssSettingForm;
 
-        private Form7 obj7;
+        private Form7 timeGridForm;
         private IContainer components;
 
         private byte[] command = new byte[NP_MAX_CMD_LEN];
 
         public int CommandCount;
         private byte[] data = new byte[NP_MAX_DATA_LEN];
-        private byte[] testData = new byte[NP_MAX_DATA_LEN];
+        private byte[] lineBuffer = new byte[NP_MAX_DATA_LEN];
 
-        private int tindex;
-        private bool plusF;
+        private int lineLength;
+        private bool inSentence;
 
         public byte[] Replaybuffer;
 
@@ -71,19 +71,19 @@ using System.Linq;
         public bool gst_flag;
         public bool grs_flag;
 
-        public bool form6_flagc1;
-        public bool form6_flagc2;
-        public bool form6_flagc3;
-        public bool form6_flagc4;
-        public bool form6_flagc5;
-        public bool form6_flagc6;
+        public bool gpsEnabled;
+        public bool sbasEnabled;
+        public bool galileoEnabled;
+        public bool beidouEnabled;
+        public bool qzssEnabled;
+        public bool glonassEnabled;
 
         private bool consoleStopFlag;
         public static System.IO.StreamWriter WriteFile;
         public static System.IO.StreamWriter WriteFile2;
         public bool writelog;
-        public bool ToDisply;
-        private bool ToDisplySNR;
+        public bool ToDisplay;
+        private bool ToDisplaySNR;
         private bool CmdMode;
         private int CurrentPortNo;
         
@@ -101,13 +101,13 @@ using System.Linq;
 
         private bool receiving;
         public SerialPort comport = new SerialPort();
-        private Thread t;
+        private Thread receiveThread;
         public bool playStatus;
         public bool onlydeviation;
         public string lastLat;
         public string lastLon;
         public bool DetectFlag;
-        public Form4 obj;
+        public Form4 deviationForm;
         private int startCount;
         private float agcP;
         private bool EcoMode_Active;
@@ -200,8 +200,6 @@ using System.Linq;
 
         private static readonly object lockMe = new object();
 
-        private static Func<string, string> o; 
-
         private Color[] LogMsgTypeColor = new Color[5] { Color .Blue , Color.Cyan, Color .Black,Color .Orange, Color .Red};
 
         private Bitmap bmSat = new Bitmap(342,342);
@@ -277,9 +275,9 @@ using System.Linq;
                     this.comport.BaudRate = int.Parse((string)rk2.GetValue("BaudRate"));
                     this.comport.Open();
                     this.receiving = true;
-                    this.t = new Thread(new ThreadStart(this.DoReceive));
-                    this.t.IsBackground = true;
-                    this.t.Start();
+                    this.receiveThread = new Thread(new ThreadStart(this.DoReceive));
+                    this.receiveThread.IsBackground = true;
+                    this.receiveThread.Start();
                     if (this.comport.IsOpen)
                     {                       
                         // The same fixed UBX frame is sent after every successful open, both here
@@ -394,9 +392,9 @@ using System.Linq;
                                         // a close by hand, opens nothing.
                                         this.comport.Open();
                                         this.receiving = true;
-                                        this.t = new Thread(new ThreadStart(this.DoReceive));
-                                        this.t.IsBackground = true;
-                                        this.t.Start();
+                                        this.receiveThread = new Thread(new ThreadStart(this.DoReceive));
+                                        this.receiveThread.IsBackground = true;
+                                        this.receiveThread.Start();
                                     }
                                 }
                                 else if (num == 0x004)    // unpluging
@@ -546,9 +544,9 @@ using System.Linq;
                             {
                                 this.comport.Open();
                                 this.receiving = true;
-                                this.t = new Thread(new ThreadStart(this.DoReceive));
-                                this.t.IsBackground = true;
-                                this.t.Start();
+                                this.receiveThread = new Thread(new ThreadStart(this.DoReceive));
+                                this.receiveThread.IsBackground = true;
+                                this.receiveThread.Start();
                             }
                             break;
 
@@ -570,9 +568,9 @@ using System.Linq;
                                 {
                                     this.comport.Open();
                                     this.receiving = true;
-                                    this.t = new Thread(new ThreadStart(this.DoReceive));
-                                    this.t.IsBackground = true;
-                                    this.t.Start();
+                                    this.receiveThread = new Thread(new ThreadStart(this.DoReceive));
+                                    this.receiveThread.IsBackground = true;
+                                    this.receiveThread.Start();
                                 }
 
                                 catch
@@ -616,9 +614,9 @@ using System.Linq;
                                 {
                                     this.comport.Open();
                                     this.receiving = true;
-                                    this.t = new Thread(new ThreadStart(this.DoReceive));
-                                    this.t.IsBackground = true;
-                                    this.t.Start();
+                                    this.receiveThread = new Thread(new ThreadStart(this.DoReceive));
+                                    this.receiveThread.IsBackground = true;
+                                    this.receiveThread.Start();
                                 }
                                 catch (System.Exception ex)
                                 {
@@ -663,9 +661,9 @@ using System.Linq;
                                     {
                                         this.comport.Open();
                                         this.receiving = true;
-                                        this.t = new Thread(new ThreadStart(this.DoReceive));
-                                        this.t.IsBackground = true;
-                                        this.t.Start();
+                                        this.receiveThread = new Thread(new ThreadStart(this.DoReceive));
+                                        this.receiveThread.IsBackground = true;
+                                        this.receiveThread.Start();
                                     }
                                     catch
                                     {
@@ -728,7 +726,7 @@ using System.Linq;
             try
             {
                 // A thread that a later open has replaced in t ends, even if receiving is set again.
-                while (this.receiving && this.t == Thread.CurrentThread)
+                while (this.receiving && this.receiveThread == Thread.CurrentThread)
                 {
                     if (this.comport.BytesToRead > 0)
                     {

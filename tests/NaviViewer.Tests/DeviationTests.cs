@@ -108,7 +108,7 @@ namespace NaviViewer.Tests
 
         static void CloseDeviation()
         {
-            var w = App.Ui(() => App.Form.obj);
+            var w = App.Ui(() => App.Form.deviationForm);
             if (w != null && App.Ui(() => !w.IsDisposed)) App.CloseForm(w);
         }
 
@@ -129,7 +129,7 @@ namespace NaviViewer.Tests
         {
             var item = App.Menu("tmiDeviation");
             App.Ui(() => item.PerformClick());
-            var w = App.Ui(() => App.Form.obj);
+            var w = App.Ui(() => App.Form.deviationForm);
             Assert.NotNull(w);
             Assert.True(App.Ui(() => w.Visible && Application.OpenForms.Cast<Form>().Contains(w)));
             return w;
@@ -375,7 +375,7 @@ namespace NaviViewer.Tests
 
                 SetProperty(first, c => { Mode(c, "Center"); c("txtPoints").Text = "3"; c("txtDistance").Text = "10"; });
                 App.CloseForm(first);
-                Assert.True(App.Ui(() => !App.Form.opened && App.Form.obj == null));
+                Assert.True(App.Ui(() => !App.Form.opened && App.Form.deviationForm == null));
 
                 var second = OpenDeviation();
                 Assert.NotSame(first, second);

@@ -74,7 +74,7 @@ namespace NaviViewer.Tests
         public void ClosingAndReopeningAtOnceEndsTheOldReceiveThread()
         {
             App.OpenPort();
-            var old = App.Ui(() => Field<Thread>(App.Form, "t"));
+            var old = App.Ui(() => Field<Thread>(App.Form, "receiveThread"));
             App.Ui(() => { var b = App.Find<Button>("btnOpenPort"); b.PerformClick(); b.PerformClick(); });
             Assert.True(App.Ui(() => App.Form.comport.IsOpen));
             Assert.True(old.Join(2000), "the old receive thread still reads beside the new one");
