@@ -18,7 +18,7 @@ namespace NaviViewer.Tests
     /// </summary>
     public class ReceiverTests
     {
-        const string Model6Link = "/dev/ttyUSB21", AgcLink = "/dev/ttyUSB22", RevertLink = "/dev/ttyUSB23";
+        const string Model6Link = "/dev/ttyUSB21", AgcLink = "/dev/ttyUSB22", RevertLink = "/dev/ttyUSB23", SilentLink = "/dev/ttyUSB24";
 
         static T Field<T>(object o, string name)
         {
@@ -73,11 +73,26 @@ namespace NaviViewer.Tests
         [Fact]
         public void ClosingAndReopeningAtOnceEndsTheOldReceiveThread()
         {
-            App.OpenPort();
-            var old = App.Ui(() => Field<Thread>(App.Form, "receiveThread"));
-            App.Ui(() => { var b = App.Find<Button>("btnOpenPort"); b.PerformClick(); b.PerformClick(); });
-            Assert.True(App.Ui(() => App.Form.comport.IsOpen));
-            Assert.True(old.Join(2000), "the old receive thread still reads beside the new one");
+            // A port that sends nothing: the reopen clears the lists that a parse on the old
+            // thread would fill, and two threads in one Dictionary break it for later tests.
+            File.Delete(SilentLink);
+            var silent = Process.Start(new ProcessStartInfo("python3", "-c \"import os, pty, time; m, s = pty.openpty(); os.symlink(os.ttyname(s), '" + SilentLink + "'); time.sleep(60)\"") { UseShellExecute = false });
+            try
+            {
+                var watch = Stopwatch.StartNew();
+                while (!File.Exists(SilentLink) && watch.ElapsedMilliseconds < 10000) Thread.Sleep(100);
+                App.OpenPort(SilentLink);
+                var old = App.Ui(() => Field<Thread>(App.Form, "receiveThread"));
+                App.Ui(() => { var b = App.Find<Button>("btnOpenPort"); b.PerformClick(); b.PerformClick(); });
+                Assert.True(App.Ui(() => App.Form.comport.IsOpen));
+                Assert.True(old.Join(2000), "the old receive thread still reads beside the new one");
+            }
+            finally
+            {
+                ClosePort();
+                silent.Kill();
+                File.Delete(SilentLink);
+            }
         }
 
         [Fact]
