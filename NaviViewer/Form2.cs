@@ -45,7 +45,7 @@ namespace NaviViewer
                     // CFG-MSG: class 06, id 01, length 3, payload {0xF0, msgId, rate}
                     byte[] dataToWrite = new byte[] { 0xB5, 0x62, 0x06, 0x01, 0x03, 0x00, 0xF0, msgIds[i], 0x00, 0x00, 0x00 };
                     dataToWrite[8] = (byte)(checkBoxes[i].Checked ? 1 : 0);
-                    UBX.setcs(dataToWrite, 11);
+                    UBX.SetChecksum(dataToWrite, dataToWrite.Length);
 
                     this.form1.comport.Write(dataToWrite, 0, dataToWrite.Length);
                 }

@@ -36,12 +36,12 @@ namespace NaviViewer
             {
                 // CFG-RXM set: class 06, id 11, length 2, payload {0x08, lpMode}
                 byte[] dataToWrite = new byte[] { 0xB5, 0x62, 0x06, 0x11, 0x02, 0x00, 0x08, (byte)lpMode, 0x00, 0x00 };
-                UBX.setcs(dataToWrite, 10);
+                UBX.SetChecksum(dataToWrite, dataToWrite.Length);
                 this.form1.comport.Write(dataToWrite, 0, dataToWrite.Length);
 
                 // The same CFG-RXM poll that frmTerminal sends after opening a port
-                byte[] MsgPeg = new byte[] { 0xb5, 0x62, 0x06, 0x11, 0x00, 0x00, 0x17, 0x4b, 0x0d, 0x0a };
-                this.form1.comport.Write(MsgPeg, 0, MsgPeg.Length);
+                byte[] rxmPoll = new byte[] { 0xb5, 0x62, 0x06, 0x11, 0x00, 0x00, 0x17, 0x4b, 0x0d, 0x0a };
+                this.form1.comport.Write(rxmPoll, 0, rxmPoll.Length);
             }
 
             this.Close();

@@ -50,7 +50,7 @@ namespace NaviViewer
             // CFG-SIGNAL group). A receiver without VALGET NAKs it and frmTerminal then sends the
             // M8 CFG-GNSS poll itself.
             byte[] dataToWrite = new byte[] { 0xB5, 0x62, 0x06, 0x8B, 0x08, 0x00, 0x00, 0x00, 0x00, 0x00, 0xFF, 0xFF, 0x31, 0x10, 0x00, 0x00 };
-            UBX.setcs(dataToWrite, dataToWrite.Length);
+            UBX.SetChecksum(dataToWrite, dataToWrite.Length);
 
             // Check if the port is open and write the data
             if (this.form1.comport.IsOpen)
@@ -106,7 +106,7 @@ namespace NaviViewer
 
                 // The checksum must be recomputed after the edits above, or the receiver would
                 // reject the packet.
-                UBX.setcs(dataToWrite, dataToWrite.Length);
+                UBX.SetChecksum(dataToWrite, dataToWrite.Length);
 
                 if (this.form1.comport.IsOpen)
                 {

@@ -74,7 +74,7 @@ namespace NaviViewer
             byte[] dataToWrite = new byte[] { 0xB5, 0x62, 0x06, 0x31, 0x01, 0x00, 0x00, 0x00, 0x00, 0x0D, 0x0A };
             // Length 9 puts the checksum at indices 7 and 8, covering bytes 2 to 6. The trailing
             // 0x0D 0x0A is outside it.
-            UBX.setcs(dataToWrite, 9);
+            UBX.SetChecksum(dataToWrite, 9);
 
             // Check if the port is open and write the data
             if (this.form1.comport.IsOpen)
@@ -97,7 +97,7 @@ namespace NaviViewer
 
                     // The checksum must be recomputed after the edits above, or the receiver would
                     // reject the packet.
-                    UBX.setcs(originalData, originalData.Length);
+                    UBX.SetChecksum(originalData, originalData.Length);
 
                     if (this.form1.comport.IsOpen)
                     {
@@ -114,7 +114,7 @@ namespace NaviViewer
                     originalData[34] = (byte)(originalData[34] | (1 << 7));
                     originalData[35] = (byte)(originalData[35] & 0x07);
 
-                    UBX.setcs(originalData, originalData.Length);
+                    UBX.SetChecksum(originalData, originalData.Length);
 
                     if (this.form1.comport.IsOpen)
                     {

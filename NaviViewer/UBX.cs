@@ -24,7 +24,7 @@ namespace NaviViewer
             // Check for the start of a packet (sync characters 1 and 2)
             if (this.nbyte == 0)
             {
-                if (data == (byte)0xB5)
+                if (data == 0xB5)
                 {
                     buffer[nbyte++] = data; // Received sync char, store it
                 }
@@ -32,7 +32,7 @@ namespace NaviViewer
             else if (this.nbyte == 1)
             {
                 // If sync char is not 0x62, reset parsing
-                if (data != (byte)0x62)
+                if (data != 0x62)
                 {
                     Reset();
                 }
@@ -52,7 +52,7 @@ namespace NaviViewer
                 this.nPacket = buffer[4] + buffer[5] * 256 + 8;
                 // The buffer holds 1024 bytes, so a longer frame is dropped before it could
                 // overflow.
-                if (this.nPacket > 1024)
+                if (this.nPacket > buffer.Length)
                 {
                     Reset();
                 }
@@ -117,7 +117,7 @@ namespace NaviViewer
         /// len must be the full frame length. The checksum is written into the last two of those
         /// bytes.
         /// </summary>
-        public static void setcs(byte[] buff, int len)
+        public static void SetChecksum(byte[] buff, int len)
         {
             byte cka = 0;
             byte ckb = 0;
@@ -131,7 +131,7 @@ namespace NaviViewer
         }
 
         //判断2个数组前几个值是否相等
-        public static bool StartWith(Byte[] data0, Byte[] data1)
+        public static bool StartsWith(Byte[] data0, Byte[] data1)
         {
             try
             {

@@ -703,15 +703,13 @@ namespace NaviViewer
         private void btnLogPortBaudrate_Click(object sender, EventArgs e) {
             if (comport.IsOpen) {
                 // The baud rate text goes into the command unchecked.
-                String str = "$LOGPORT," + cmbLogPortBaudRate.Text + "\r\n";
-                comport.Write(str);
+                comport.Write("$LOGPORT," + cmbLogPortBaudRate.Text + "\r\n");
             }
         }
 
         private void btnDump_Click(object sender, EventArgs e) {
             if (comport.IsOpen) {
-                String str = "$DUMPLOG\r\n";
-                comport.Write(str);
+                comport.Write("$DUMPLOG\r\n");
             }
         }
 
@@ -838,7 +836,7 @@ namespace NaviViewer
         }
 
         /// <summary>
-        /// Opens the deviation window only once. opened is never reset in this file.
+        /// Opens the deviation window unless it is already open; closing it resets opened.
         /// </summary>
         private void tmiDeviation_Click(object sender, EventArgs e) {
             if (!opened) {
@@ -886,7 +884,6 @@ namespace NaviViewer
         /// </summary>
         private void button2_Click(object sender, EventArgs e) {
             if (Replaybuffer != null && Replaybuffer.Length > 0) {
-                #region 1/2
                 GPGSV.Satellites.Clear();
                 GLGSV.Satellites.Clear();
                 GBGSV.Satellites.Clear();
@@ -949,7 +946,6 @@ namespace NaviViewer
                 getNMEAFlag = true;
                 mainNMEA = "";
                 DataArray.Clear();
-                #endregion 1/2
                 if (deviationForm != null)
                 {
                     deviationForm.TClear();
@@ -995,8 +991,7 @@ namespace NaviViewer
             DetectFlag = !DetectFlag;
             if (DetectFlag) {
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK) {
-                    string fileName = saveFileDialog1.FileName;
-                    WriteFile2 = new System.IO.StreamWriter(fileName, true);
+                    WriteFile2 = new System.IO.StreamWriter(saveFileDialog1.FileName, true);
                     myTextUI("Done", button3);
                 }
                 else DetectFlag = false;

@@ -24,28 +24,28 @@ namespace NaviViewer
                 { // A field of 99 marks an invalid reading.
                     myTextUI(dispLAT(GPGGA.LatitudeHemisphere == Cardinal.South ? -GPGGA.Latitude : GPGGA.Latitude), lblLatitude);
                     myTextUI(dispLON(GPGGA.LongitudeHemisphere == Cardinal.West ? -GPGGA.Longitude : GPGGA.Longitude), lblLongitude);
-                    myTextUI("ALT:" + GPGGA.Altitude + "", lblAltitude);
+                    myTextUI("ALT:" + GPGGA.Altitude, lblAltitude);
                 }
 
                 if (GNGGA.Hour != 99 && GNGGA.Minute != 99 && GNGGA.Second != 99)
                 { // A field of 99 marks an invalid reading.
                     myTextUI(dispLAT(GNGGA.LatitudeHemisphere == Cardinal.South ? -GNGGA.Latitude : GNGGA.Latitude), lblLatitude);
                     myTextUI(dispLON(GNGGA.LongitudeHemisphere == Cardinal.West ? -GNGGA.Longitude : GNGGA.Longitude), lblLongitude);
-                    myTextUI("ALT:" + GNGGA.Altitude + "", lblAltitude);
+                    myTextUI("ALT:" + GNGGA.Altitude, lblAltitude);
                 }
 
                 if (GBGGA.Hour != 99 && GBGGA.Minute != 99 && GBGGA.Second != 99)
                 { // A field of 99 marks an invalid reading.
                     myTextUI(dispLAT(GBGGA.LatitudeHemisphere == Cardinal.South ? -GBGGA.Latitude : GBGGA.Latitude), lblLatitude);
                     myTextUI(dispLON(GBGGA.LongitudeHemisphere == Cardinal.West ? -GBGGA.Longitude : GBGGA.Longitude), lblLongitude);
-                    myTextUI("ALT:" + GBGGA.Altitude + "", lblAltitude);
+                    myTextUI("ALT:" + GBGGA.Altitude, lblAltitude);
                 }
 
                 if (GLGGA.Hour != 99 && GLGGA.Minute != 99 && GLGGA.Second != 99)
                 { // A field of 99 marks an invalid reading.
                     myTextUI(dispLAT(GLGGA.LatitudeHemisphere == Cardinal.South ? -GLGGA.Latitude : GLGGA.Latitude), lblLatitude);
                     myTextUI(dispLON(GLGGA.LongitudeHemisphere == Cardinal.West ? -GLGGA.Longitude : GLGGA.Longitude), lblLongitude);
-                    myTextUI("ALT:" + GLGGA.Altitude + "", lblAltitude);
+                    myTextUI("ALT:" + GLGGA.Altitude, lblAltitude);
                 }
 
                 // The RMC, GGA and GSA groups each write the same labels in order GP, GN, GB then

@@ -22,8 +22,7 @@ namespace NaviViewer
             {
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    string fname = saveFileDialog1.FileName;
-                    WriteFile      = File.AppendText(fname);
+                    WriteFile = File.AppendText(saveFileDialog1.FileName);
                     writelog       = true;
                     btnLog.Text = "S-Log";
                 }                
@@ -494,12 +493,12 @@ namespace NaviViewer
                 if (ubxFrame != null)
                 {
                     // startup acknowledgment
-                    if (UBX.StartWith(ubxFrame, startAckData))
+                    if (UBX.StartsWith(ubxFrame, startAckData))
                     {
                     }
 
                     // Polling acknowledgments - each ublox type of receiver has a different command sent, so receiver ACK length is different too          
-                    else if (UBX.StartWith(ubxFrame, ModeAckData))
+                    else if (UBX.StartsWith(ubxFrame, ModeAckData))
                     {
                         // Once a U8 power mode has been seen, a later poll acknowledgement leaves
                         // the button text alone, so the Cont0, Cont4 or PS label stays on show.
@@ -517,7 +516,7 @@ namespace NaviViewer
 
                     }
                     //ECO Mode for 6,7,8
-                    else if (UBX.StartWith(ubxFrame, EcoModeAckData))
+                    else if (UBX.StartsWith(ubxFrame, EcoModeAckData))
                     {
                         EcoMode_Active = true;
                         myTextUI("Eco Mode", btnEcoMode);
@@ -526,43 +525,43 @@ namespace NaviViewer
                         ProtocolVersion = "";
                     }
                     //MAX Mode for 6,7,8
-                    else if (UBX.StartWith(ubxFrame, MaxModeAckData))
+                    else if (UBX.StartsWith(ubxFrame, MaxModeAckData))
                     {
                         EcoMode_Active = false;
                         myTextUI("Max Mode", btnEcoMode);
                         ProtocolVersion = "";
                     }
                     //cont0 for 8
-                    else if (UBX.StartWith(ubxFrame, Continuous0ModeAckData))
+                    else if (UBX.StartsWith(ubxFrame, Continuous0ModeAckData))
                     {
 
                         myTextUI("Cont0 Mode", btnEcoMode);
                         ProtocolVersion = "U8";
                     }
                     //cont4 for 8
-                    else if (UBX.StartWith(ubxFrame, Continuous4ModeAckData))
+                    else if (UBX.StartsWith(ubxFrame, Continuous4ModeAckData))
                     {
 
                         myTextUI("Cont4 Mode", btnEcoMode);
                         ProtocolVersion = "U8";
                     }
                     //energy for 8
-                    else if (UBX.StartWith(ubxFrame, PowerSaveModeAckData))
+                    else if (UBX.StartsWith(ubxFrame, PowerSaveModeAckData))
                     {
 
                         myTextUI("PS Mode", btnEcoMode);
                         ProtocolVersion = "U8";
                     }
-                    else if (UBX.StartWith(ubxFrame, GNSSNAK))
+                    else if (UBX.StartsWith(ubxFrame, GNSSNAK))
                     {
                         // A not-acknowledged GNSS query is retried with the M8 form of the poll.
                         comport.Write(M8GNSSPOLL, 0, M8GNSSPOLL.Length);
                     }
-                    else if (UBX.StartWith(ubxFrame, M8GNSSSETTINGNAK))
+                    else if (UBX.StartsWith(ubxFrame, M8GNSSSETTINGNAK))
                     {
                         this.myMessageBox("GSNN Setting Failed !");
                     }
-                    else if (UBX.StartWith(ubxFrame, M8GNSSACK))
+                    else if (UBX.StartsWith(ubxFrame, M8GNSSACK))
                     {
                         //m8na
                         if (gnssSettingForm != null)
@@ -630,7 +629,7 @@ namespace NaviViewer
                         }
                     }
                     //other receiver
-                    else if (UBX.StartWith(ubxFrame, GNSSAckData))
+                    else if (UBX.StartsWith(ubxFrame, GNSSAckData))
                     {
                         //GNSS GP GL BD GA
                         if (ubxFrame[74] == 1)
@@ -669,7 +668,7 @@ namespace NaviViewer
                             gnssSettingForm.changecheckbox(gpsEnabled, sbasEnabled, galileoEnabled, beidouEnabled, qzssEnabled, glonassEnabled);
                         }
                     }
-                    else if (UBX.StartWith(ubxFrame, AGCAckData))
+                    else if (UBX.StartsWith(ubxFrame, AGCAckData))
                     {
                         // Bytes 24 and 25 form a little-endian 16-bit value, shown as a percentage
                         // of full scale 8191. For example, 24 = 0x00 and 25 = 0x10 give 4096,
@@ -677,7 +676,7 @@ namespace NaviViewer
                         UInt32 agcCount = (UInt32)(ubxFrame[25] << 8) | ubxFrame[24];
                         agcP = (float)agcCount / 8191 * 100;
                     }
-                    else if (UBX.StartWith(ubxFrame, TimeGridAckData))
+                    else if (UBX.StartsWith(ubxFrame, TimeGridAckData))
                     {
                         if (timeGridForm != null)
                         {

@@ -53,13 +53,13 @@ using System.Linq;
                         {
                             drawBrush = Brushes.White;
                             gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                            gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                            gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2, y2), drawFormat);
                         }
                         else
                         {
                             drawBrush = Brushes.Black;
                             gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                            gr.DrawString(sat.Id.ToString(), satFont, Brushes.Silver, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                            gr.DrawString(sat.Id.ToString(), satFont, Brushes.Silver, new Point(x2, y2), drawFormat);
                         }
 
                         using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
@@ -77,13 +77,13 @@ using System.Linq;
                             {
                                 drawBrush = Brushes.White;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2, y2), drawFormat);
                             }
                             else
                             {
                                 drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Silver, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Silver, new Point(x2, y2), drawFormat);
                             }
 
                             using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
@@ -99,13 +99,13 @@ using System.Linq;
                             {
                                 drawBrush = Brushes.Orange;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2, y2), drawFormat);
                             }
                             else
                             {
                                 drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Orange, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Orange, new Point(x2, y2), drawFormat);
                             }
 
                             using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
@@ -121,13 +121,13 @@ using System.Linq;
                             {
                                 drawBrush = Brushes.Cyan;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2, y2), drawFormat);
                             }
                             else
                             {
                                 drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Cyan, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Cyan, new Point(x2, y2), drawFormat);
                             }
 
                             using (Pen pen = DrawPen(sat.SignalQuality)) gr.DrawEllipse(pen, x2 - 12, y2 - 12, 24, 24);
@@ -147,13 +147,13 @@ using System.Linq;
                             {
                                 drawBrush = Brushes.Orange;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2, y2), drawFormat);
                             }
                             else
                             {
                                 drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Orange, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Orange, new Point(x2, y2), drawFormat);
                             }
 
 
@@ -173,13 +173,13 @@ using System.Linq;
                             {
                                 drawBrush = Brushes.Cyan;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2, y2), drawFormat);
                             }
                             else
                             {
                                 drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Cyan, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Cyan, new Point(x2, y2), drawFormat);
                             }
 
 
@@ -199,13 +199,13 @@ using System.Linq;
                             {
                                 drawBrush = Brushes.White;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Black, new Point(x2, y2), drawFormat);
                             }
                             else
                             {
                                 drawBrush = Brushes.Black;
                                 gr.FillEllipse(drawBrush, x2 - 12, y2 - 12, 24, 24);
-                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Silver, new Point(x2 + 12 - 12, y2 + 12 - 12), drawFormat);
+                                gr.DrawString(sat.Id.ToString(), satFont, Brushes.Silver, new Point(x2, y2), drawFormat);
                             }
 
 
@@ -304,9 +304,9 @@ using System.Linq;
                         {
                             if (GAGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.FillEllipse(Brushes.Cyan, 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.DrawString(GAGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1, 20, 20);
+                                gr1.FillEllipse(Brushes.Cyan, 2 + i * 14, y1, 20, 20);
+                                gr1.DrawString(GAGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10), drawFormat);
                             }
                         }
                     }
@@ -333,9 +333,9 @@ using System.Linq;
                                 }
                                 if ((i > 35) && (i < 48))
                                 {
-                                    gr1.DrawEllipse(chipPen, 2 + (i - NP_MAX_CHAN) * 14, y1 + 0, 20, 20);
-                                    gr1.FillEllipse(Brushes.Cyan, 2 + (i - NP_MAX_CHAN) * 14, y1 + 0, 20, 20);
-                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + (i - NP_MAX_CHAN) * 14 + 10, y1 + 10 + 0), drawFormat);
+                                    gr1.DrawEllipse(chipPen, 2 + (i - NP_MAX_CHAN) * 14, y1, 20, 20);
+                                    gr1.FillEllipse(Brushes.Cyan, 2 + (i - NP_MAX_CHAN) * 14, y1, 20, 20);
+                                    gr1.DrawString(GNGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + (i - NP_MAX_CHAN) * 14 + 10, y1 + 10), drawFormat);
                                 }
                                 //For GPS satellites IDs remain unchanged.
                                 if (i < 12)
@@ -357,9 +357,9 @@ using System.Linq;
                         {
                             if (GBGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.FillEllipse(Brushes.Orange, 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.DrawString(GBGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1, 20, 20);
+                                gr1.FillEllipse(Brushes.Orange, 2 + i * 14, y1, 20, 20);
+                                gr1.DrawString(GBGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10), drawFormat);
                             }
                         }
                     }
@@ -373,9 +373,9 @@ using System.Linq;
                         {
                             if (GAGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.FillEllipse(Brushes.Cyan, 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.DrawString(GAGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1, 20, 20);
+                                gr1.FillEllipse(Brushes.Cyan, 2 + i * 14, y1, 20, 20);
+                                gr1.DrawString(GAGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10), drawFormat);
                             }
                         }
                     }
@@ -389,9 +389,9 @@ using System.Linq;
                         {
                             if (GLGSA.SatsInSolution[i] != 0)
                             {
-                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.FillEllipse(drawBrush, 2 + i * 14, y1 + 0, 20, 20);
-                                gr1.DrawString(GLGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10 + 0), drawFormat);
+                                gr1.DrawEllipse(chipPen, 2 + i * 14, y1, 20, 20);
+                                gr1.FillEllipse(drawBrush, 2 + i * 14, y1, 20, 20);
+                                gr1.DrawString(GLGSA.SatsInSolution[i].ToString(), chipFont, Brushes.Black, new Point(2 + i * 14 + 10, y1 + 10), drawFormat);
                             }
                         }
                     }

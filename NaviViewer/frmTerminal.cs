@@ -252,7 +252,7 @@ using System.Linq;
             //SatView Circle
             Pen pen = new Pen (Color.White , 1f);
             this.DrawCircle(pen);
-            this.picSats.Image = (Image)this.bmSat;
+            this.picSats.Image = this.bmSat;
 
             RegistryKey rk2 = Registry.CurrentUser.OpenSubKey("Software\\NaviViewerUb\\PortInfo", true);
             if (rk2 == null)
@@ -267,8 +267,8 @@ using System.Linq;
                 {
                     this.ClearAllVariables();                   
                     this.comport.DataBits = 8;
-                    this.comport.StopBits = (StopBits)Enum.Parse(typeof(StopBits), "One");
-                    this.comport.Parity = (Parity)Enum.Parse(typeof(Parity), "None");
+                    this.comport.StopBits = StopBits.One;
+                    this.comport.Parity = Parity.None;
                     this.comport.PortName = (string)rk2.GetValue("Port");
                     // This throws if the stored rate is not an integer. The catch below then logs
                     // the error, start-up carries on and the port stays closed.
@@ -282,8 +282,8 @@ using System.Linq;
                     {                       
                         // The same fixed UBX frame is sent after every successful open, both here
                         // and in btnOpen_Click. Its bytes must stay identical in both places.
-                        byte[] MsgPeg = new byte[] { 0xb5, 0x62, 0x06, 0x11, 0x00, 0x00, 0x17, 0x4b, 0x0d, 0x0a };                                              
-                        this.comport.Write(MsgPeg, 0, MsgPeg.Length);              
+                        byte[] rxmPoll = new byte[] { 0xb5, 0x62, 0x06, 0x11, 0x00, 0x00, 0x17, 0x4b, 0x0d, 0x0a };                                              
+                        this.comport.Write(rxmPoll, 0, rxmPoll.Length);              
                     }
                     // PortInfo records the port and rate that are open, which lets a later plug
                     // event reopen the same device. Adding a key that is already present throws,
@@ -310,10 +310,9 @@ using System.Linq;
 
         public static void Debug(object msg)
         {
-            object lockMe;
             // All threads share one lock, so lines from the receive thread and the UI thread never
             // interleave in the debug file.
-            Monitor.Enter(lockMe = frmTerminal.lockMe);
+            Monitor.Enter(lockMe);
             try
             {
                 if (DebugFile != null)
@@ -355,21 +354,21 @@ using System.Linq;
                             // the message is a plug or unplug event.
                             if (Marshal.ReadInt32(m.LParam, 4) == 3)
                             {
-                                // convert DBCC_NAME to string
-                                StringBuilder str = new StringBuilder();
-                                // DBCC_NAME starts 12 bytes into the broadcast header, after the
+                                // convert dbcp_name to string
+                                StringBuilder deviceName = new StringBuilder();
+                                // dbcp_name starts 12 bytes into the broadcast header, after the
                                 // size, device type and reserved fields, and each name character
                                 // is taken from the low byte of a two-byte unit. A port name
                                 // outside single-byte characters would come through altered.
                                 for (int i = 2 * 6; i < size; i += 2)
                                 {
-                                    str.Append((char)Marshal.ReadByte(m.LParam, i));
+                                    deviceName.Append((char)Marshal.ReadByte(m.LParam, i));
                                 }
                                 // Only the low 12 bits of WParam are kept, so a plug event becomes
                                 // 0x0000 and an unplug event becomes 0x004. The branches below
                                 // test for those two values.
-                                int num = m.WParam.ToInt32() & 0x0FFF;
-                                if (num == 0x0000)   // plug 
+                                int deviceEvent = m.WParam.ToInt32() & 0x0FFF;
+                                if (deviceEvent == 0x0000)   // plug 
                                 {
                                     this.RefreshComPortList();
                                     if ((PortInfo != null) && (PortInfo.Count != 0) && (!this.comport.IsOpen))
@@ -378,13 +377,13 @@ using System.Linq;
                                         // wins. PortInfo is cleared whenever a port is closed, so
                                         // normally it holds just the single port that was last
                                         // opened.
-                                        foreach (string str2 in PortInfo.Keys)
+                                        foreach (string portName in PortInfo.Keys)
                                         {
-                                            this.comport.PortName = str2;
-                                            this.comport.BaudRate = int.Parse(PortInfo[str2]);
+                                            this.comport.PortName = portName;
+                                            this.comport.BaudRate = int.Parse(PortInfo[portName]);
                                             this.toolStripStatusLabel1.Text = "Open";
-                                            this.toolStripStatusLabel2.Text = str2;
-                                            this.toolStripStatusLabel3.Text = "BR:" + PortInfo[str2] + "bps";
+                                            this.toolStripStatusLabel2.Text = portName;
+                                            this.toolStripStatusLabel3.Text = "BR:" + PortInfo[portName] + "bps";
                                             this.btnOpenPort.Text = "&Close Port";
                                         }
                                         // Opening happens outside the loop, using whatever name
@@ -397,14 +396,14 @@ using System.Linq;
                                         this.receiveThread.Start();
                                     }
                                 }
-                                else if (num == 0x004)    // unpluging
+                                else if (deviceEvent == 0x004)    // unpluging
                                 {
                                     this.RefreshComPortList();
                                     this.richTextBox1.Dispose();
                                     // The port is closed only when the removed device's name
                                     // matches the open port after trailing nulls are trimmed.
                                     // Unplugging any other device leaves the connection running.
-                                    if (this.comport.PortName == str.ToString().TrimEnd('\0'))
+                                    if (this.comport.PortName == deviceName.ToString().TrimEnd('\0'))
                                     {
                                         // Clearing this flag stops the receive thread's loop on
                                         // its next pass. It is set before Close so the thread
@@ -436,7 +435,7 @@ using System.Linq;
 
         private void DrawCircle(Pen pen)
         {
-            Graphics g = Graphics.FromImage((Image)bmSat);
+            Graphics g = Graphics.FromImage(bmSat);
 
             int cX = this.picSats.Width / 2;
             int cY = this.picSats.Height / 2;
@@ -459,7 +458,7 @@ using System.Linq;
 
         private void DrawCross(Pen pen)
         {
-            Graphics g = Graphics.FromImage((Image)bmSat);
+            Graphics g = Graphics.FromImage(bmSat);
             int cX = this.picSats.Width / 2;
             int cY = this.picSats.Height / 2;
             // The 20 and 21 pixel insets match the margin in DrawCircle, so the cross lines stay
@@ -531,8 +530,8 @@ using System.Linq;
                     this.toolStripStatusLabel2.Text = this.cmbPortName.Text;
                     this.toolStripStatusLabel3.Text = "BR:" + this.cmbBaudRate.Text + "bps";
                     this.comport.DataBits = 8;
-                    this.comport.StopBits = (StopBits)Enum.Parse(typeof(StopBits), "One");
-                    this.comport.Parity = (Parity)Enum.Parse(typeof(Parity), "None");
+                    this.comport.StopBits = StopBits.One;
+                    this.comport.Parity = Parity.None;
 
                     switch(this.cmbDetect.Text)
                     {
@@ -646,7 +645,7 @@ using System.Linq;
 
                         case "Auto Detect":
 
-                            bool flag = false;
+                            bool found = false;
                             this.AutoDetectNmeaFlg = false;
                             for (int k = 0; k < this.cmbPortName.Items.Count; k++)
                             {
@@ -684,12 +683,12 @@ using System.Linq;
                                     }
                                     else
                                     {
-                                        flag = true;
+                                        found = true;
                                         this.AutoDetectNmeaFlg = false;
                                         break;
                                     }
                                 }
-                                if (flag)
+                                if (found)
                                 {
                                     break;
                                 }
@@ -707,8 +706,8 @@ using System.Linq;
 
                     if (this.comport.IsOpen)
                     {
-                         byte[] MsgPeg = new byte[] { 0xb5, 0x62, 0x06, 0x11, 0x00, 0x00, 0x17, 0x4b, 0x0d, 0x0a };                      
-                         this.comport.Write(MsgPeg, 0, MsgPeg.Length);                     
+                         byte[] rxmPoll = new byte[] { 0xb5, 0x62, 0x06, 0x11, 0x00, 0x00, 0x17, 0x4b, 0x0d, 0x0a };                      
+                         this.comport.Write(rxmPoll, 0, rxmPoll.Length);                     
                     }
                 }
             }
@@ -725,16 +724,16 @@ using System.Linq;
             byte[] data = new byte[1024];
             try
             {
-                // A thread that a later open has replaced in t ends, even if receiving is set again.
+                // A thread that a later open has replaced in receiveThread ends, even if receiving is set again.
                 while (this.receiving && this.receiveThread == Thread.CurrentThread)
                 {
                     if (this.comport.BytesToRead > 0)
                     {
-                        // Read may return fewer bytes than BytesToRead. Shrinking the array to i
+                        // Read may return fewer bytes than BytesToRead. Shrinking the array to bytesRead
                         // makes ParseBuffer see only the bytes received.
-                        int i = this.comport.Read(data, 0, data.Length);
+                        int bytesRead = this.comport.Read(data, 0, data.Length);
 
-                        Array.Resize<byte>(ref data, i);                        
+                        Array.Resize<byte>(ref data, bytesRead);                        
                         this.ParseBuffer(data);
                         // The array is restored to 1024 bytes so the next Read has the full buffer
                         // to fill.
