@@ -253,7 +253,7 @@ namespace NaviViewer
         /// first NUL. If there is no NUL the whole buffer is returned, and an empty buffer gives
         /// "".
         /// </summary>
-        private string EncodeToString(byte[] buffer) {
+        private string BytesToString(byte[] buffer) {
             string text = Encoding.GetEncoding(1252).GetString(buffer);
             return text.Split('\0')[0];
         }

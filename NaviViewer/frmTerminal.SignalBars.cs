@@ -110,10 +110,10 @@ namespace NaviViewer
                         {
                             float x = 0;
                             float y = 0;
-                            int i = 0;
-                            int g = 0;
-                            int c = 0;
-                            int b = 0;
+                            int gpsBars = 0;
+                            int glonassBars = 0;
+                            int beidouBars = 0;
+                            int galileoBars = 0;
                             // Only satellites with a non-zero SignalQuality get a bar. These
                             // counts set the bar width, so they must use the same non-zero test as
                             // the drawing loops.
@@ -121,37 +121,37 @@ namespace NaviViewer
                             {
                                 if (sat.SignalQuality != 0)
                                 {
-                                    i = i + 1;
+                                    gpsBars = gpsBars + 1;
                                 }
                             }
                             foreach (Satellite sat in GLGSV.Satellites.Values)
                             {
                                 if (sat.SignalQuality != 0)
                                 {
-                                    g = g + 1;
+                                    glonassBars = glonassBars + 1;
                                 }
                             }
                             foreach (Satellite sat in GBGSV.Satellites.Values)
                             {
                                 if (sat.SignalQuality != 0)
                                 {
-                                    c = c + 1;
+                                    beidouBars = beidouBars + 1;
                                 }
                             }
                             foreach (Satellite sat in GAGSV.Satellites.Values)
                             {
                                 if (sat.SignalQuality != 0)
                                 {
-                                    b = b + 1;
+                                    galileoBars = galileoBars + 1;
                                 }
                             }
-                            // Each bar takes two slots of width x, a gap then the bar, so i bars
-                            // need 2·i·x px. Up to 8 bars use a fixed 13 px width, since 8·2·13 =
+                            // Each bar takes two slots of width x, a gap then the bar, so n bars
+                            // need 2·n·x px. Up to 8 bars use a fixed 13 px width, since 8·2·13 =
                             // 208 fits in 214. Above 8 the width shrinks, and the division is
-                            // integer division: for i = 10, 214 / 20 = 10, not 10.7.
-                            if (i > 8)
+                            // integer division: for 10 GPS bars, 214 / 20 = 10, not 10.7.
+                            if (gpsBars > 8)
                             {
-                                x = 214 / (i * 2);
+                                x = 214 / (gpsBars * 2);
                             }
                             else
                             {
@@ -162,17 +162,17 @@ namespace NaviViewer
                             // BeiDou before Galileo on a tie, so every row fits the canvas.
                             if (GNGSA.Mode == 'A' || GNGSA.Mode == 'M')
                             {
-                                if (g > 8 && g >= c && g >= b)
+                                if (glonassBars > 8 && glonassBars >= beidouBars && glonassBars >= galileoBars)
                                 {
-                                    y = 214 / (g * 2);
+                                    y = 214 / (glonassBars * 2);
                                 }
-                                else if (c > 8 && c >= b)
+                                else if (beidouBars > 8 && beidouBars >= galileoBars)
                                 {
-                                    y = 214 / (c * 2);
+                                    y = 214 / (beidouBars * 2);
                                 }
-                                else if (b > 8)
+                                else if (galileoBars > 8)
                                 {
-                                    y = 214 / (b * 2);
+                                    y = 214 / (galileoBars * 2);
                                 }
                                 else
                                 {
@@ -184,9 +184,9 @@ namespace NaviViewer
                             // decides the width.
                             if (GBGSA.Mode == 'A' || GBGSA.Mode == 'M')
                             {
-                                if (c > 8)
+                                if (beidouBars > 8)
                                 {
-                                    y = 214 / (c * 2);
+                                    y = 214 / (beidouBars * 2);
                                 }
                                 else
                                 {
@@ -195,9 +195,9 @@ namespace NaviViewer
                             }
                             if (GAGSA.Mode == 'A' || GAGSA.Mode == 'M')
                             {
-                                if (b > 8)
+                                if (galileoBars > 8)
                                 {
-                                    y = 214 / (b * 2);
+                                    y = 214 / (galileoBars * 2);
                                 }
                                 else
                                 {
@@ -206,9 +206,9 @@ namespace NaviViewer
                             }
                             if (GLGSA.Mode == 'A' || GLGSA.Mode == 'M')
                             {
-                                if (g > 8)
+                                if (glonassBars > 8)
                                 {
-                                    y = 214 / (g * 2);
+                                    y = 214 / (glonassBars * 2);
                                 }
                                 else
                                 {

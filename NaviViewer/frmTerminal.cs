@@ -254,14 +254,14 @@ using System.Linq;
             this.DrawCircle(pen);
             this.picSats.Image = this.bmSat;
 
-            RegistryKey rk2 = Registry.CurrentUser.OpenSubKey("Software\\NaviViewerUb\\PortInfo", true);
-            if (rk2 == null)
+            RegistryKey portInfoKey = Registry.CurrentUser.OpenSubKey("Software\\NaviViewerUb\\PortInfo", true);
+            if (portInfoKey == null)
             {             
-                rk2 = Registry.CurrentUser.CreateSubKey("Software\\NaviViewerUb\\PortInfo");
-                rk2.SetValue("Port", "NULL");
-                rk2.SetValue("BaudRate", "0");
+                portInfoKey = Registry.CurrentUser.CreateSubKey("Software\\NaviViewerUb\\PortInfo");
+                portInfoKey.SetValue("Port", "NULL");
+                portInfoKey.SetValue("BaudRate", "0");
             }
-            else if ((string)rk2.GetValue("Port") != "NULL" && (string)rk2.GetValue("BaudRate") != "0" && !this.comport.IsOpen)
+            else if ((string)portInfoKey.GetValue("Port") != "NULL" && (string)portInfoKey.GetValue("BaudRate") != "0" && !this.comport.IsOpen)
             {
                 try
                 {
@@ -269,10 +269,10 @@ using System.Linq;
                     this.comport.DataBits = 8;
                     this.comport.StopBits = StopBits.One;
                     this.comport.Parity = Parity.None;
-                    this.comport.PortName = (string)rk2.GetValue("Port");
+                    this.comport.PortName = (string)portInfoKey.GetValue("Port");
                     // This throws if the stored rate is not an integer. The catch below then logs
                     // the error, start-up carries on and the port stays closed.
-                    this.comport.BaudRate = int.Parse((string)rk2.GetValue("BaudRate"));
+                    this.comport.BaudRate = int.Parse((string)portInfoKey.GetValue("BaudRate"));
                     this.comport.Open();
                     this.receiving = true;
                     this.receiveThread = new Thread(new ThreadStart(this.DoReceive));
@@ -288,14 +288,14 @@ using System.Linq;
                     // PortInfo records the port and rate that are open, which lets a later plug
                     // event reopen the same device. Adding a key that is already present throws,
                     // and that error ends up in the catch below.
-                    PortInfo.Add((string)rk2.GetValue("Port"), (string)rk2.GetValue("BaudRate"));
+                    PortInfo.Add((string)portInfoKey.GetValue("Port"), (string)portInfoKey.GetValue("BaudRate"));
 
                     this.toolStripStatusLabel1.Text = "Open";
-                    this.toolStripStatusLabel2.Text = (string)rk2.GetValue("Port");
-                    this.toolStripStatusLabel3.Text = "BR:" + (string)rk2.GetValue("BaudRate") + "bps";
+                    this.toolStripStatusLabel2.Text = (string)portInfoKey.GetValue("Port");
+                    this.toolStripStatusLabel3.Text = "BR:" + (string)portInfoKey.GetValue("BaudRate") + "bps";
 
-                    this.cmbPortName.Text = (string)rk2.GetValue("Port");
-                    this.cmbBaudRate.Text = (string)rk2.GetValue("BaudRate");
+                    this.cmbPortName.Text = (string)portInfoKey.GetValue("Port");
+                    this.cmbBaudRate.Text = (string)portInfoKey.GetValue("BaudRate");
                     this.btnOpenPort.Text = "&Close Port";
                 }
                 catch (System.Exception ex)
@@ -305,7 +305,7 @@ using System.Linq;
             }
             // Both paths reach this point with a valid key, either opened or created just above,
             // so Close runs on every path.
-            rk2.Close();
+            portInfoKey.Close();
         }
 
         public static void Debug(object msg)
