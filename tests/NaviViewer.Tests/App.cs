@@ -127,8 +127,14 @@ namespace NaviViewer.Tests
         /// <summary>Starts a stand-in of another model on a link of its own; dispose stops it.</summary>
         public static Process StartReceiver(string link, params string[] options)
         {
+            return StartOnLink(link, Path.Combine(Root, "stubs", "gps_receiver.py") + " --link " + link + " " + string.Join(" ", options));
+        }
+
+        /// <summary>Runs python3 with these arguments and waits until the port link it makes is there.</summary>
+        public static Process StartOnLink(string link, string arguments)
+        {
             File.Delete(link); // a link left by a stand-in that was killed
-            var p = Process.Start(new ProcessStartInfo("python3", Path.Combine(Root, "stubs", "gps_receiver.py") + " --link " + link + " " + string.Join(" ", options)) { UseShellExecute = false });
+            var p = Process.Start(new ProcessStartInfo("python3", arguments) { UseShellExecute = false });
             var watch = Stopwatch.StartNew();
             while (!File.Exists(link) && watch.ElapsedMilliseconds < 10000) Thread.Sleep(100);
             return p;

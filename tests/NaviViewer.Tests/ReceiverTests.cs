@@ -75,12 +75,9 @@ namespace NaviViewer.Tests
         {
             // A port that sends nothing: the reopen clears the lists that a parse on the old
             // thread would fill, and two threads in one Dictionary break it for later tests.
-            File.Delete(SilentLink);
-            var silent = Process.Start(new ProcessStartInfo("python3", "-c \"import os, pty, time; m, s = pty.openpty(); os.symlink(os.ttyname(s), '" + SilentLink + "'); time.sleep(60)\"") { UseShellExecute = false });
+            var silent = App.StartOnLink(SilentLink, "-c \"import os, pty, time; m, s = pty.openpty(); os.symlink(os.ttyname(s), '" + SilentLink + "'); time.sleep(60)\"");
             try
             {
-                var watch = Stopwatch.StartNew();
-                while (!File.Exists(SilentLink) && watch.ElapsedMilliseconds < 10000) Thread.Sleep(100);
                 App.OpenPort(SilentLink);
                 var old = App.Ui(() => Field<Thread>(App.Form, "receiveThread"));
                 App.Ui(() => { var b = App.Find<Button>("btnOpenPort"); b.PerformClick(); b.PerformClick(); });
@@ -89,8 +86,7 @@ namespace NaviViewer.Tests
             }
             finally
             {
-                ClosePort();
-                silent.Kill();
+                Stop(silent);
                 File.Delete(SilentLink);
             }
         }
